@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Door1Open : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+	
+
+	void Update () {
+	}
+}

@@ -1,0 +1,125 @@
+using UnityEngine;
+
+public class IceGuai : MonoBehaviour {
+	
+	private int iniHealth;
+
+	public float attackInterval;
+	public float attackCD;
+	
+	private int health;
+	
+	private SpriteRenderer spR;
+	
+	[SerializeField] private GameObject BloodBar;
+	
+	private Animator anim;
+	
+	private float curA;
+	
+	public bool isAttack;
+	
+	private Object attackFx;
+	
+	private bool isDie;
+	
+	private float lifeTime;
+	
+	private int id = 12;
+	
+	void Start () {
+		attackCD = attackInterval;
+		spR = GetComponent<SpriteRenderer>();
+		anim = GetComponent<Animator>();
+		iniHealth = (PublicData.QLevel * 2 + PublicData.ELevel) * 4;
+		
+		int j = PlayerPrefs.GetInt("JNLevel" + id);
+		float ratio = 1 + 0.1f * j;
+		if (ratio > 2) {
+			ratio = 2;	
+		}
+		iniHealth = (int)(ratio * iniHealth);
+		health = iniHealth;
+		float bloodP = (float)health / (float)iniHealth;
+		BloodBar.SendMessage("SetBlood", bloodP);
+	
+		attackFx = Resources.Load("Fx_IceA");
+	}
+	
+	void Update () {
+		lifeTime += Time.deltaTime;
+		if (lifeTime > 15) {
+			Die();	
+		}
+		if (spR.color.a < 1) {
+			curA += 5 * Time.deltaTime;
+			spR.color = new Color(1,1,1,curA);
+		}
+		if (isAttack) {
+			if (attackCD > 0) {
+				attackCD -= Time.deltaTime;
+			} else {
+				Attack();
+			}
+		}
+	}
+	
+	void Hurt(int d) {
+		health -= d;
+		float bloodP = (float)health / (float)iniHealth;
+		BloodBar.SendMessage("SetBlood", bloodP);
+		if (health < 1) {
+			Die();	
+		}
+	}
+	
+	void Attack() {
+		
+		isAttack = isStay();
+		if (isAttack) {
+			attackCD = attackInterval;
+			anim.Play("attack");
+			Invoke("AttackFx", 0.3f);
+		}
+	}
+	
+	void AttackFx() {
+		 Instantiate(attackFx, transform.position + new Vector3(0,0.4f,0), Quaternion.identity);	
+	}
+	
+	void OnTriggerEnter2D(Collider2D other) {
+		if (other.gameObject.layer == 8) {
+			if (!isAttack) {
+				isAttack = true;	
+			}
+		}
+	}
+	
+	
+	bool isStay() {
+		bool isS = false;
+		Collider2D[] colliders = Physics2D.OverlapCircleAll(new Vector2(transform.position.x,transform.position.y) + new Vector2(0,0.25f), 0.4f);
+		foreach(Collider2D collider in colliders) {
+			if (collider.gameObject.layer == 8) {
+				isS = true;
+				break;
+			}
+		}
+		return isS;
+	} 
+	
+	void Die() {
+		if (!isDie) {
+			isDie = true;
+			isAttack = false;
+			anim.Play("die");
+			Invoke("Die2", 0.3f);
+		}
+	}
+	
+	
+	void Die2() {
+		Destroy(gameObject);	
+	}
+	
+}
