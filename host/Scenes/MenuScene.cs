@@ -1,0 +1,153 @@
+// The "Ini" scene (a loading sprite; IniScene loads "Menu" beside it) and the "Menu" scene: the start screen
+// (StartMenu), MenuControl with its five pages, the wallet, hints, gift pack, store and the two menu tutorials.
+using UnityEngine;
+
+public static class MenuScene {
+	public static void Register() {
+		Engine.RegisterScene("Ini", () => Build.Add<IniScene>(Build.Obj("IniScene")));
+		Engine.RegisterScene("Menu", Menu);
+
+		// LevelPage -> LevelList L1-L4 -> LevelButton B1-B5, copied by Page3Control for each page of 20 levels.
+		GameObject page = Build.Prefab("LevelPage");
+		LevelPage lp = page.AddComponent<LevelPage>();
+		for (int l = 1; l <= 4; l++) {
+			GameObject list = Build.Obj("L" + l, page);
+			LevelList ll = list.AddComponent<LevelList>();
+			ll.curList = l;
+			for (int b = 1; b <= 5; b++) Build.Set(ll, "B" + b, Build.Child<LevelButton>(list, "B" + b).gameObject);
+			Build.Set(lp, "L" + l, list);
+		}
+		// the door that closes over the menu on the way into a battle
+		Build.Add<Door1Close>(Build.Prefab("MenuDoorClose"));
+	}
+
+	// AddComponent, set the named fields, then fill the rest.
+	static T Add<T>(GameObject go, params object[] fields) where T : Component, new() {
+		T c = go.AddComponent<T>();
+		for (int i = 0; i < fields.Length; i += 2) Build.Set(c, (string)fields[i], fields[i + 1]);
+		Build.Fill(c);
+		return c;
+	}
+
+	// An object with a widget of type T and a TweenAlpha, as the hints fade their labels and icons.
+	static GameObject Faded<T>(string name, GameObject parent = null) where T : Component, new() {
+		GameObject go = Build.Obj(name, parent);
+		go.AddComponent<T>();
+		go.AddComponent<TweenAlpha>();
+		return go;
+	}
+
+	static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
+
+	static GameObject Hint(GameObject parent, string name, string text) {
+		GameObject go = Build.Obj(name, parent);
+		go.AddComponent<UILabel>().text = text;
+		return Hidden(go);
+	}
+
+	static void Menu() {
+		// StartMenu first: its Start re-equips the saved crystal before MenuControl's Start hides the other pages.
+		GameObject start = Build.Obj("StartMenu");
+		StartMenu sm = start.AddComponent<StartMenu>();
+		GameObject mc = Build.Obj("MenuControl");
+		MenuControl menu = mc.AddComponent<MenuControl>();
+		GameObject page1 = Build.Obj("page1", mc), page2 = Build.Obj("page2", mc), page3 = Build.Obj("page3", mc);
+		GameObject page4 = Build.Obj("page4", mc), page5 = Build.Obj("page5", mc);
+
+		GameObject gm = Build.Obj("GoldManager");
+		Build.Add<GoldManager>(gm);
+		GameObject hint = Faded<UILabel>("HintL");
+		UILabel hintL = hint.GetComponent<UILabel>();
+		TweenAlpha hintLtw = hint.GetComponent<TweenAlpha>();
+		hintLtw.to = 0;
+		GameObject goldHint = Build.Obj("goldHint");
+		Add<GoldHint>(goldHint, "numL", Faded<UILabel>("numL", goldHint), "iconS", Faded<UISprite>("iconS", goldHint));
+		GameObject cryHint = Build.Obj("cryHint");
+		Add<CryHint>(cryHint, "numL", Faded<UILabel>("numL", cryHint), "iconS", Faded<UISprite>("iconS", cryHint));
+		Build.Obj("dot5").AddComponent<UISprite>();
+
+		GameObject tut = Build.Obj("MenuTutorial");
+		Add<MenuTutorial>(tut, "hint0", Hint(tut, "hint0", "Tap the second skill"), "hint1", Hint(tut, "hint1", "Upgrade it"),
+			"hint3", Hint(tut, "hint3", "Open the gems and tap the second gem"), "hint4", Hint(tut, "hint4", "Equip it"),
+			"hint6", Hint(tut, "hint6", "Open the levels and pick one"));
+		GameObject tut3 = Build.Obj("MenuTutorial3");
+		Add<MenuTutorial3>(tut3, "hint1", Hint(tut3, "hint1", "Open the heroes and tap the second hero"));
+
+		// page 1: the hero, with the four skills
+		GameObject[] skills = new GameObject[5];
+		for (int s = 1; s <= 4; s++)
+			skills[s] = Add<SkillInfo>(Build.Obj("skillInfo" + s, page1), "typ", s, "basePrice", 100, "levelPrice", 100,
+				"p1Control", page1, "goldManager", gm).gameObject;
+		Add<Page1Control>(page1, "skillInfo1", skills[1], "skillInfo2", skills[2], "skillInfo3", skills[3], "skillInfo4", skills[4]);
+
+		// page 2: crystals; three packs of ten bought with gold
+		GameObject equip = Hidden(Build.Obj("equipCrystal", page2));
+		equip.AddComponent<UISprite>();
+		Add<CrystalManager>(page2, "p1Control", page1, "fx_hc", Resources.Load("fx_hc"), "equipCrystal", equip,
+			"putBackB", Hidden(Build.Obj("putBackB", page2)), "crystalBack", Hidden(Build.Obj("crystalBack", page2)),
+			"hintL", hintL, "hintLtw", hintLtw, "menuTutorial", tut, "menuCtrl", mc, "L1ToL2Num", 3, "L2ToL3Num", 3, "L3ToL4Num", 3);
+		for (int t = 1; t <= 3; t++)
+			Add<BuyCrystal>(Build.Obj("buyC" + t, page2), "typ", t, "cryManager", page2, "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm);
+
+		// page 3: level select
+		GameObject lpages = Build.Obj("LPages", page3);
+		Build.Obj("Selected", lpages);
+		Add<Page3Control>(page3, "levelButtons", Resources.Load("LevelPage"), "LPages", lpages);
+
+		// page 4: heroes 2-7 unlock at these hero levels and cost crystals
+		int[] unlock = { 0, 0, 10, 20, 35, 55, 85, 120 };
+		QinManager qm = page4.AddComponent<QinManager>();
+		Build.Set(qm, "p1Control", page1);
+		Build.Set(qm, "startManager", start);
+		for (int q = 2; q <= 7; q++)
+			Build.Set(qm, "qinInfo" + q, Add<QinItem>(Build.Obj("qinInfo" + q, page4), "typ", q, "unlockLevel", unlock[q], "price", 10 * q).gameObject);
+		Build.Fill(qm);
+
+		// page 5: the encyclopedia; skills (upgrades 1-13) and monsters (achievements 1-8), monsters shown first
+		GameObject skillList = Hidden(Build.Obj("skillList", page5)), monsterList = Build.Obj("monsterList", page5);
+		for (int j = 1; j <= 13; j++) Add<JNUpgrade>(Build.Obj("jn" + j, skillList), "id", j, "stepPrice", 100);
+		for (int a = 1; a <= 8; a++) Add<Achv>(Build.Obj("achv" + a, monsterList), "typ", a);
+		Add<Page5Control>(page5, "skillList", skillList, "monsterList", monsterList);
+
+		Build.Set(menu, "page1", page1);
+		Build.Set(menu, "page2", page2);
+		Build.Set(menu, "page3", page3);
+		Build.Set(menu, "page4", page4);
+		Build.Set(menu, "page5", page5);
+		Build.Set(menu, "door1_close", Resources.Load("MenuDoorClose"));
+		Build.Fill(menu);
+
+		// the start screen: its panel and buttons fade in, the background slides up
+		GameObject startUI = Faded<UIPanel>("startUI", start);
+		startUI.GetComponent<TweenAlpha>().to = 0;
+		GameObject startB = Faded<UISprite>("startB", start);
+		startB.AddComponent<TweenScale>();
+		GameObject startBack = Build.Obj("startBack", start);
+		startBack.AddComponent<TweenPosition>();
+		startBack.AddComponent<TweenScale>();
+		GameObject libao = Build.Obj("LiBao");
+		Build.Add<LiBao>(libao);
+		Hidden(libao);
+		Build.Set(sm, "p1Control", page1);
+		Build.Set(sm, "menuControl", mc);
+		Build.Set(sm, "cryManager", page2);
+		Build.Set(sm, "menuTutorial", tut);
+		Build.Set(sm, "menuTutorial3", tut3);
+		Build.Set(sm, "startUI", startUI);
+		Build.Set(sm, "logo", Faded<UISprite>("logo", start));
+		Build.Set(sm, "otherB", Faded<UISprite>("otherB", start));
+		Build.Set(sm, "startB", startB);
+		Build.Set(sm, "startBack", startBack);
+		Build.Set(sm, "libao", libao);
+		Build.Set(sm, "aboutM", Hidden(Build.Obj("aboutM", start)));
+		Build.Set(sm, "libaoB", Hidden(Build.Obj("libaoB", start)));
+		Build.Fill(sm);
+		Build.Get<Camera>(sm, "fxCamera").enabled = false;
+		UICamera uiCa = Build.Get<UICamera>(sm, "menuCamera");
+		uiCa.enabled = false;
+		Build.Set(menu, "uiCa", uiCa);
+
+		// the store: prices come from the billing plugin; bought gold and crystals show on goldHint
+		Add<GoogleIABEventListener>(Build.Obj("Store"), "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm, "gHint", goldHint);
+	}
+}

@@ -1,0 +1,7 @@
+// Stand-in for the NGUI kit's UIInput: a text field; selecting it would open the phone's keyboard.
+using UnityEngine;
+
+public class UIInput : MonoBehaviour {
+	public string value = "";
+	public bool isSelected;
+}
