@@ -5,6 +5,8 @@ public class MenuControl : MonoBehaviour {
 	[SerializeField]
 	private GameObject page1, page2, page3, page4, page5;
 	[SerializeField]
+	private GameObject p1Control;
+	[SerializeField]
 	private UILabel levelL;
 	[SerializeField]
 	private UICamera uiCa;
@@ -25,7 +27,7 @@ public class MenuControl : MonoBehaviour {
 
 	private void OpenMenu1(){
 		OpenMenu(1);
-		page1.SendMessage("RefreshAll");
+		p1Control.SendMessage("RefreshAll");
 	}
 
 	private void OpenMenu2(){

@@ -1,6 +1,8 @@
 // Starts the game as the host does, on a first launch, and drives it with the host's commands.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,11 +12,21 @@ public static class TestHost {
 	// A first launch: empty save, the game's static state as at start, a fixed random seed; "Ini" loaded.
 	public static void Start(int seed = 1) {
 		PlayerPrefs.DeleteAll();
-		foreach (Type t in typeof(PublicData).Assembly.GetTypes().Where(t => t.Namespace == null && !t.IsGenericTypeDefinition))
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
 		UnityEngine.Random.seed = seed;
+		Relaunch();
+	}
+
+	// Opens the game again on the save as it stands, as the phone does: static state as at a new start.
+	public static void Relaunch() {
+		foreach (KeyValuePair<FieldInfo, object> p in first) p.Key.SetValue(null, p.Value is Array ? ((Array)p.Value).Clone() : p.Value);
 		Host.Start();
 	}
+
+	// The game's static fields as first initialised (a type initializer cannot be run twice).
+	static readonly Dictionary<FieldInfo, object> first = typeof(PublicData).Assembly.GetTypes()
+		.Where(t => t.Namespace == null && !t.IsGenericTypeDefinition)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null) is Array ? ((Array)f.GetValue(null)).Clone() : f.GetValue(null));
 
 	public static string Run(string command) { return Host.Exec(command); }
 	public static void Wait(float seconds) { Host.Wait(seconds); }

@@ -45,14 +45,16 @@ public static class MenuScene {
 		return Hidden(go);
 	}
 
+	// Moves the children a controller was filled with onto the page that shows them.
+	static void Move(GameObject from, GameObject page) { foreach (Transform t in from.transform) t.parent = page.transform; }
+
 	static void Menu() {
-		// StartMenu first: its Start re-equips the saved crystal before MenuControl's Start hides the other pages.
 		GameObject start = Build.Obj("StartMenu");
-		StartMenu sm = start.AddComponent<StartMenu>();
 		GameObject mc = Build.Obj("MenuControl");
-		MenuControl menu = mc.AddComponent<MenuControl>();
 		GameObject page1 = Build.Obj("page1", mc), page2 = Build.Obj("page2", mc), page3 = Build.Obj("page3", mc);
 		GameObject page4 = Build.Obj("page4", mc), page5 = Build.Obj("page5", mc);
+		// the hero and crystal controllers get messages while their pages are hidden, so they stay active
+		GameObject p1 = Build.Obj("p1Control", mc), cry = Build.Obj("cryManager", mc);
 
 		GameObject gm = Build.Obj("GoldManager");
 		Build.Add<GoldManager>(gm);
@@ -73,21 +75,24 @@ public static class MenuScene {
 		GameObject tut3 = Build.Obj("MenuTutorial3");
 		Add<MenuTutorial3>(tut3, "hint1", Hint(tut3, "hint1", "Open the heroes and tap the second hero"));
 
-		// page 1: the hero, with the four skills
+		// page 1: the hero, with the four skills and the equipped crystal
 		GameObject[] skills = new GameObject[5];
 		for (int s = 1; s <= 4; s++)
 			skills[s] = Add<SkillInfo>(Build.Obj("skillInfo" + s, page1), "typ", s, "basePrice", 100, "levelPrice", 100,
-				"p1Control", page1, "goldManager", gm).gameObject;
-		Add<Page1Control>(page1, "skillInfo1", skills[1], "skillInfo2", skills[2], "skillInfo3", skills[3], "skillInfo4", skills[4]);
+				"p1Control", p1, "goldManager", gm).gameObject;
+		Add<Page1Control>(p1, "skillInfo1", skills[1], "skillInfo2", skills[2], "skillInfo3", skills[3], "skillInfo4", skills[4]);
+		Move(p1, page1);
+		GameObject equip = Hidden(Build.Obj("equipCrystal", page1));
+		equip.AddComponent<UISprite>();
 
 		// page 2: crystals; three packs of ten bought with gold
-		GameObject equip = Hidden(Build.Obj("equipCrystal", page2));
-		equip.AddComponent<UISprite>();
-		Add<CrystalManager>(page2, "p1Control", page1, "fx_hc", Resources.Load("fx_hc"), "equipCrystal", equip,
-			"putBackB", Hidden(Build.Obj("putBackB", page2)), "crystalBack", Hidden(Build.Obj("crystalBack", page2)),
-			"hintL", hintL, "hintLtw", hintLtw, "menuTutorial", tut, "menuCtrl", mc, "L1ToL2Num", 3, "L2ToL3Num", 3, "L3ToL4Num", 3);
+		Add<CrystalManager>(cry, "p1Control", p1, "fx_hc", Resources.Load("fx_hc"), "equipCrystal", equip,
+			"putBackB", Hidden(Build.Obj("putBackB", page1)), "crystalBack", Hidden(Build.Obj("crystalBack", page1)),
+			"addB", Build.Obj("addB", page1), "hintL", hintL, "hintLtw", hintLtw, "menuTutorial", tut, "menuCtrl", mc,
+			"L1ToL2Num", 3, "L2ToL3Num", 3, "L3ToL4Num", 3);
+		Move(cry, page2);
 		for (int t = 1; t <= 3; t++)
-			Add<BuyCrystal>(Build.Obj("buyC" + t, page2), "typ", t, "cryManager", page2, "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm);
+			Add<BuyCrystal>(Build.Obj("buyC" + t, page2), "typ", t, "cryManager", cry, "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm);
 
 		// page 3: level select
 		GameObject lpages = Build.Obj("LPages", page3);
@@ -97,7 +102,7 @@ public static class MenuScene {
 		// page 4: heroes 2-7 unlock at these hero levels and cost crystals
 		int[] unlock = { 0, 0, 10, 20, 35, 55, 85, 120 };
 		QinManager qm = page4.AddComponent<QinManager>();
-		Build.Set(qm, "p1Control", page1);
+		Build.Set(qm, "p1Control", p1);
 		Build.Set(qm, "startManager", start);
 		for (int q = 2; q <= 7; q++)
 			Build.Set(qm, "qinInfo" + q, Add<QinItem>(Build.Obj("qinInfo" + q, page4), "typ", q, "unlockLevel", unlock[q], "price", 10 * q).gameObject);
@@ -109,43 +114,30 @@ public static class MenuScene {
 		for (int a = 1; a <= 8; a++) Add<Achv>(Build.Obj("achv" + a, monsterList), "typ", a);
 		Add<Page5Control>(page5, "skillList", skillList, "monsterList", monsterList);
 
-		Build.Set(menu, "page1", page1);
-		Build.Set(menu, "page2", page2);
-		Build.Set(menu, "page3", page3);
-		Build.Set(menu, "page4", page4);
-		Build.Set(menu, "page5", page5);
-		Build.Set(menu, "door1_close", Resources.Load("MenuDoorClose"));
-		Build.Fill(menu);
+		UICamera uiCa = Build.Child<UICamera>(start, "menuCamera");
+		uiCa.enabled = false;
+		Add<MenuControl>(mc, "page1", page1, "page2", page2, "page3", page3, "page4", page4, "page5", page5, "p1Control", p1,
+			"uiCa", uiCa, "door1_close", Resources.Load("MenuDoorClose"));
 
-		// the start screen: its panel and buttons fade in, the background slides up
+		// the start screen: the logo and buttons fade in over the background, which has slid up; it fades out
 		GameObject startUI = Faded<UIPanel>("startUI", start);
 		startUI.GetComponent<TweenAlpha>().to = 0;
-		GameObject startB = Faded<UISprite>("startB", start);
+		GameObject logo = Faded<UISprite>("logo", startUI), otherB = Faded<UISprite>("otherB", startUI);
+		GameObject startB = Faded<UISprite>("startB", startUI);
 		startB.AddComponent<TweenScale>();
-		GameObject startBack = Build.Obj("startBack", start);
-		startBack.AddComponent<TweenPosition>();
+		foreach (GameObject g in new[] { logo, otherB, startB }) g.GetComponent<UISprite>().alpha = g.GetComponent<TweenAlpha>().from = 0;
+		GameObject startBack = Build.Obj("startBack", startUI);
+		TweenPosition slid = startBack.AddComponent<TweenPosition>();
+		slid.from = slid.to = new Vector3(0, -170, 0);
 		startBack.AddComponent<TweenScale>();
 		GameObject libao = Build.Obj("LiBao");
 		Build.Add<LiBao>(libao);
 		Hidden(libao);
-		Build.Set(sm, "p1Control", page1);
-		Build.Set(sm, "menuControl", mc);
-		Build.Set(sm, "cryManager", page2);
-		Build.Set(sm, "menuTutorial", tut);
-		Build.Set(sm, "menuTutorial3", tut3);
-		Build.Set(sm, "startUI", startUI);
-		Build.Set(sm, "logo", Faded<UISprite>("logo", start));
-		Build.Set(sm, "otherB", Faded<UISprite>("otherB", start));
-		Build.Set(sm, "startB", startB);
-		Build.Set(sm, "startBack", startBack);
-		Build.Set(sm, "libao", libao);
-		Build.Set(sm, "aboutM", Hidden(Build.Obj("aboutM", start)));
-		Build.Set(sm, "libaoB", Hidden(Build.Obj("libaoB", start)));
-		Build.Fill(sm);
+		StartMenu sm = Add<StartMenu>(start, "p1Control", p1, "menuControl", mc, "cryManager", cry, "menuTutorial", tut,
+			"menuTutorial3", tut3, "startUI", startUI, "logo", logo, "otherB", otherB, "startB", startB, "startBack", startBack,
+			"libao", libao, "aboutM", Hidden(Build.Obj("aboutM", start)), "libaoB", Hidden(Build.Obj("libaoB", start)),
+			"menuCamera", uiCa);
 		Build.Get<Camera>(sm, "fxCamera").enabled = false;
-		UICamera uiCa = Build.Get<UICamera>(sm, "menuCamera");
-		uiCa.enabled = false;
-		Build.Set(menu, "uiCa", uiCa);
 
 		// the store: prices come from the billing plugin; bought gold and crystals show on goldHint
 		Add<GoogleIABEventListener>(Build.Obj("Store"), "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm, "gHint", goldHint);

@@ -4,4 +4,7 @@ using UnityEngine;
 public class UIInput : MonoBehaviour {
 	public string value = "";
 	public bool isSelected;
+
+	// Host hook: the phone's keyboard typing into the field (`send PATH Type TEXT`).
+	void Type(string text) { value = text; }
 }

@@ -37,7 +37,8 @@ namespace UnityEngine {
 		public static void Touch(Vector2 position, TouchPhase phase) { touch = new Touch { position = position, phase = phase }; }
 		public static void Key(KeyCode k) { key = k; }
 		public static void Reset() {
-			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
+			foreach (GameObject g in objects.Where(g => g.inScene && g.transform.parent == null).ToList()) Remove(g);
+			foreach (GameObject g in objects) g.destroyed = true;
 			objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); touching.Clear();
 			scenes.Clear(); prefabs.Clear();
 			pendingLevel = null; touch = null; key = null; Errors = 0; fixedTime = 0;
