@@ -73,12 +73,12 @@ namespace UnityEngine {
 			while (fixedTime >= 0.02f) {
 				fixedTime -= 0.02f;
 				Time.deltaTime = 0.02f;
-				foreach (Behaviour b in Live<Behaviour>()) Call(b, "FixedUpdate");
+				foreach (Behaviour b in Live<Behaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "FixedUpdate");
 				foreach (Rigidbody r in Live<Rigidbody>()) r.Step(0.02f);
 				Triggers();
 			}
 			Time.deltaTime = frameDelta;
-			foreach (Behaviour b in Live<Behaviour>()) Call(b, "Update");
+			foreach (Behaviour b in Live<Behaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 			foreach (Pending p in invokes.Where(p => p.due <= Time.time).OrderBy(p => p.due).ToList()) {
 				if (!invokes.Remove(p)) continue;
 				if (p.action != null) p.action();
@@ -98,7 +98,8 @@ namespace UnityEngine {
 			for (int round = 0; round < 10; round++) {
 				List<Behaviour> todo = Live<Behaviour>().Where(b => !b.started).ToList();
 				if (todo.Count == 0) return;
-				foreach (Behaviour b in todo) { b.started = true; Call(b, "Start"); }
+				foreach (Behaviour b in todo)
+					if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
 			}
 		}
 
