@@ -15,7 +15,7 @@ public class BattleTests {
 	// A save past the battle tutorial with the given hero and health upgrade; the hero page reads it, a level button
 	// picks the level, then the start button.
 	static void Battle(int level, int qin = 1, int bLevel = 1, Action menu = null) {
-		TestHost.Start(int.Parse(Environment.GetEnvironmentVariable("BT_SEED") ?? "1"));
+		TestHost.Start();
 		PlayerPrefs.SetInt("isTutorial", 0);
 		PublicData.isTutorial = false;
 		PlayerPrefs.SetInt("curQin", qin);
@@ -57,13 +57,19 @@ public class BattleTests {
 	static int Kind(GameObject ball) { return ball.transform.GetComponentsInChildren<BallM>()[0].ballTyp; }
 	static string Letter(int kind) { return "QEW"[kind].ToString(); }
 
-	// Balls from different rows lined up within 0.3, lowest first.
+	// A ball and, in rows above it, balls that will be over it when Swipe reaches their row (the i-th after 1+2i
+	// frames of drifting at 1.5 a second, still while a tutorial hint shows); lowest first.
 	static List<GameObject> Column(int count, float near = float.NaN) {
-		foreach (GameObject b in Tagged("elemental").OrderBy(b => b.transform.position.y)) {
-			List<GameObject> col = Tagged("elemental").Where(o => Mathf.Abs(o.transform.position.x - b.transform.position.x) < 0.3f
-				&& Mathf.Abs(o.transform.position.x) < 4).GroupBy(o => o.transform.position.y).Select(g => g.First())
-				.OrderBy(o => o.transform.position.y).ToList();
-			if (col.Count >= count && (float.IsNaN(near) || Mathf.Abs(b.transform.position.x - near) < 0.3f)) return col.Take(count).ToList();
+		GameObject[] all = Tagged("elemental");
+		foreach (GameObject a in all.Where(o => Mathf.Abs(o.transform.position.x) < 4 && (float.IsNaN(near) || Mathf.Abs(o.transform.position.x - near) < 0.3f))) {
+			List<GameObject> col = new List<GameObject> { a };
+			foreach (float row in all.Select(o => o.transform.position.y).Where(y => y > a.transform.position.y).Distinct().OrderBy(y => y)) {
+				float ahead = PublicData.isShowingTutorial ? 0 : 1.5f * (1 + 2 * col.Count) / 30;   // a tutorial hint stops them
+				GameObject o = all.FirstOrDefault(b => b.transform.position.y == row && Mathf.Abs(b.transform.position.x
+					+ Build.Get<float>(b.GetComponent<BallTouch>(), "dir") * ahead - a.transform.position.x) < 0.25f);
+				if (o != null) col.Add(o);
+			}
+			if (col.Count >= count) return col.Take(count).ToList();
 		}
 		return null;
 	}
@@ -135,17 +141,20 @@ public class BattleTests {
 		GameObject ball = null;
 		Assert.True(Until(() => (ball = Tagged("elemental").FirstOrDefault(b => Mathf.Abs(b.transform.position.x - m.transform.position.x) < 0.2f)) != null, 20));
 		int kind = Kind(ball);
-		float y = m.transform.position.y;
 		Tap(ball);
 		Assert.NotNull(Clone("jineng" + Letter(kind)));
 		Assert.True(ball == null);
 		GameObject label = null;
-		Assert.True(Until(() => (label = Clone(kind == 0 ? "hurtLabelRed" : "hurtLabelNormal")) != null, 1.5f));
+		float y = m.transform.position.y, jump = 0;
+		Assert.True(Until(() => {
+			jump = Math.Max(jump, m.transform.position.y - y);
+			y = m.transform.position.y;
+			return (label = Clone(kind == 0 ? "hurtLabelRed" : "hurtLabelNormal")) != null; }, 1.5f));
 		Assert.Equal(kind == 0 ? "37" : "30", label.GetComponent<tk2dTextMesh>().text);
-		Assert.True(Active("Guai2(Clone)/BloodBar"));
+		Assert.True(m.transform.FindChild("BloodBar/bloodBar").localScale.x < 1);
 		if (kind == 0) Assert.True(m.transform.FindChild("bingFx").gameObject.activeSelf);
 		if (kind == 1) Assert.True(m.transform.FindChild("huoFx").gameObject.activeSelf);
-		if (kind == 2) Assert.True(m.transform.position.y > y);
+		Assert.True(kind == 2 ? jump > 0.08f : jump < 0.01f);   // thrown back by lightning, beyond the walk of a frame
 
 		// held for half a second, or dragged above -1.15
 		Func<int> shots = () => Engine.SceneObjects().Count(g => g.name.StartsWith("jineng"));
@@ -402,7 +411,7 @@ public class BattleTests {
 			Assert.NotNull(GameObject.Find("MenuControl"));
 			Assert.Null(GameObject.Find("GameControl"));
 		}
-		TestHost.Start(int.Parse(Environment.GetEnvironmentVariable("BT_SEED") ?? "1"));
+		TestHost.Start();
 		TestHost.Send("MenuControl", "StartGame");
 		TestHost.Wait(1.6f);
 		TestHost.Send("GameControl", "Retry");
@@ -412,8 +421,7 @@ public class BattleTests {
 
 	[Fact]
 	public void Job11_TheBattleTutorialTeachesTapAndSwipeThenEnds() {
-		TestHost.Start(int.Parse(Environment.GetEnvironmentVariable("BT_SEED") ?? "1"));
-		TutorialManager.curStage = 0;
+		TestHost.Start();
 		TestHost.Send("MenuControl", "StartGame");
 		TestHost.Wait(1.6f);
 		Assert.NotNull(GameObject.Find("TutorialManager"));

@@ -23,9 +23,13 @@ public static class BattleScene {
 	// AddComponent, set the named fields, then fill the rest.
 	static T Add<T>(GameObject go, params object[] fields) where T : Component {
 		T c = go.AddComponent<T>();
-		for (int i = 0; i < fields.Length; i += 2) Build.Set(c, (string)fields[i], fields[i + 1]);
+		Set(c, fields);
 		Build.Fill(c);
 		return c;
+	}
+
+	static void Set(Component c, params object[] fields) {
+		for (int i = 0; i < fields.Length; i += 2) Build.Set(c, (string)fields[i], fields[i + 1]);
 	}
 
 	// An object carrying the given components, each filled.
@@ -138,10 +142,6 @@ public static class BattleScene {
 				"handT1", At(Build.Obj("handT1", tut), 0, -200).transform);
 			foreach (string h in new[] { "hintBack", "hand1", "hand2", "endHand" }) Hidden(Build.Get<GameObject>(t, h));
 		}
-	}
-
-	static void Set(Component c, params object[] fields) {
-		for (int i = 0; i < fields.Length; i += 2) Build.Set(c, (string)fields[i], fields[i + 1]);
 	}
 
 	// A button that slides up into view when its tween plays.
