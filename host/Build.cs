@@ -14,11 +14,15 @@ public static class Build {
 		return go;
 	}
 
-	public static T Add<T>(GameObject go) where T : Component {
+	// AddComponent, set the named fields (name, value, name, value...), then fill the rest.
+	public static T Add<T>(GameObject go, params object[] fields) where T : Component {
 		T c = go.AddComponent<T>();
+		for (int i = 0; i < fields.Length; i += 2) Set(c, (string)fields[i], fields[i + 1]);
 		Fill(c);
 		return c;
 	}
+
+	public static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
 
 	public static T Child<T>(GameObject parent, string name) where T : Component { return Add<T>(Obj(name, parent)); }
 

@@ -358,14 +358,14 @@ public class MenuTests : IDisposable {
 		Wait(9);
 		Send("StartMenu", "StartGame");
 		Assert.False(Part<UICamera>("StartMenu/menuCamera").enabled);
-		Assert.True(Shown("MenuDoorClose(Clone)"));
+		Assert.True(Shown("door1_close(Clone)"));
 		Wait(1.6f);
 		Assert.Equal("TutorialLevel", PublicData.loadSceneName);
 		Assert.False(Shown("StartMenu"));
 
 		Menu();
 		Send("MenuControl", "StartGame");
-		Assert.True(Shown("MenuDoorClose(Clone)"));
+		Assert.True(Shown("door1_close(Clone)"));
 		Wait(1.6f);
 		Assert.Equal("Game", PublicData.loadSceneName);
 		Assert.False(Shown("StartMenu"));

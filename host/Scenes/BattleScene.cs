@@ -20,14 +20,6 @@ public static class BattleScene {
 
 	// ---- helpers ----
 
-	// AddComponent, set the named fields, then fill the rest.
-	static T Add<T>(GameObject go, params object[] fields) where T : Component {
-		T c = go.AddComponent<T>();
-		Set(c, fields);
-		Build.Fill(c);
-		return c;
-	}
-
 	static void Set(Component c, params object[] fields) {
 		for (int i = 0; i < fields.Length; i += 2) Build.Set(c, (string)fields[i], fields[i + 1]);
 	}
@@ -38,8 +30,6 @@ public static class BattleScene {
 		foreach (Type t in comps) Build.Fill(go.AddComponent(t));
 		return go;
 	}
-
-	static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
 
 	static GameObject At(GameObject go, float x, float y, float z = 0) { go.transform.localPosition = new Vector3(x, y, z); return go; }
 
@@ -83,21 +73,21 @@ public static class BattleScene {
 		GameObject gc = Build.Obj("GameControl");
 		GameControl ctl = gc.AddComponent<GameControl>();
 		ctl.gameTime = 90;
-		GameObject victoryM = Hidden(Build.Obj("victoryM", gc)), failM = Hidden(Build.Obj("failM", gc));
-		GameObject crystalM = Hidden(Build.Obj("crystalM", gc));
-		GameObject expInfo = Hidden(Build.Obj("expInfo", gc)), goldInfo = Hidden(Build.Obj("goldInfo", gc));
+		GameObject victoryM = Build.Hidden(Build.Obj("victoryM", gc)), failM = Build.Hidden(Build.Obj("failM", gc));
+		GameObject crystalM = Build.Hidden(Build.Obj("crystalM", gc));
+		GameObject expInfo = Build.Hidden(Build.Obj("expInfo", gc)), goldInfo = Build.Hidden(Build.Obj("goldInfo", gc));
 		GameObject tm = Build.Obj("trophyManager", victoryM);
 		TrophyManager trophies = tm.AddComponent<TrophyManager>();
 		foreach (string c in new[] { "c1l1", "c1l2", "c1l3", "c2l1", "c2l2", "c2l3", "c3l1", "c3l2", "c3l3" })
-			Build.Set(trophies, c, Hidden(Obj(c, tm, typeof(TrophyItem))));
+			Build.Set(trophies, c, Build.Hidden(Obj(c, tm, typeof(TrophyItem))));
 		Build.Fill(trophies);
 		GameObject dazhaoB = At(Build.Obj("dazhaoB", gc), 0, 0, -100);   // behind the rays' start
 		Box3D(dazhaoB, 1, 1, 1);
 		Set(ctl, "victoryM", victoryM, "failM", failM, "expInfo", expInfo, "goldInfo", goldInfo,
-			"pauseM", Hidden(Build.Obj("pauseM", gc)), "rebornM", Hidden(Build.Obj("rebornM", gc)),
+			"pauseM", Build.Hidden(Build.Obj("pauseM", gc)), "rebornM", Build.Hidden(Build.Obj("rebornM", gc)),
 			"crystalM", crystalM, "crystalS", Obj("crystalS", crystalM, typeof(UISprite)).GetComponent<UISprite>(),
-			"cryfuncL", Obj("cryfuncL", crystalM, typeof(UILabel)).GetComponent<UILabel>(), "dzFx", Hidden(Build.Obj("dzFx", gc)),
-			"unlockHint", Hidden(Obj("unlockHint", gc, typeof(UnlockHint))), "libao", Hidden(Obj("libao", gc, typeof(LiBao))),
+			"cryfuncL", Obj("cryfuncL", crystalM, typeof(UILabel)).GetComponent<UILabel>(), "dzFx", Build.Hidden(Build.Obj("dzFx", gc)),
+			"unlockHint", Build.Hidden(Obj("unlockHint", gc, typeof(UnlockHint))), "libao", Build.Hidden(Obj("libao", gc, typeof(LiBao))),
 			"bossHintL", Obj("bossHintL", gc, typeof(UILabel), typeof(TweenScale)),
 			"levelHintL", At(Obj("levelHintL", gc, typeof(UILabel)), -480, 160),
 			"rateS", Obj("rateS", victoryM, typeof(TweenPosition), typeof(TweenScale)),
@@ -127,20 +117,20 @@ public static class BattleScene {
 
 		// the monster factories at the top of the field
 		GameObject gen = Factory("GuaiGenarator");
-		Add<GuaiGenarator>(gen, "guai1", Prefab("guai1"), "guai2", Prefab("Guai2"), "guai3", Prefab("Guai3"));
+		Build.Add<GuaiGenarator>(gen, "guai1", Prefab("guai1"), "guai2", Prefab("Guai2"), "guai3", Prefab("Guai3"));
 		GameObject group = Factory("GuaiGroupGenarator");
 		GuaiGroupGenarator gg = group.AddComponent<GuaiGroupGenarator>();
 		for (int m = 1; m <= 9; m++)
 			for (int t = 1; t <= 3; t++) Build.Set(gg, "M" + m + "T" + t, Prefab("M" + m + "T" + t));
-		Add<BossGenarator>(Factory("BossGenarator"), "g4", Prefab("Guai4"), "g5", Prefab("Guai5"), "g6", Prefab("Guai6"),
+		Build.Add<BossGenarator>(Factory("BossGenarator"), "g4", Prefab("Guai4"), "g5", Prefab("Guai5"), "g6", Prefab("Guai6"),
 			"b1", Prefab("Boss1"), "b2", Prefab("Boss2"));
 
 		if (tutorial) {
 			GameObject tut = Build.Obj("TutorialManager");
 			GameObject hintL = Obj("hintL", tut, typeof(UILabel), typeof(TweenScale));
-			TutorialManager t = Add<TutorialManager>(tut, "hintL", hintL.GetComponent<UILabel>(), "hintLTw", hintL.GetComponent<TweenScale>(),
+			TutorialManager t = Build.Add<TutorialManager>(tut, "hintL", hintL.GetComponent<UILabel>(), "hintLTw", hintL.GetComponent<TweenScale>(),
 				"handT1", At(Build.Obj("handT1", tut), 0, -200).transform);
-			foreach (string h in new[] { "hintBack", "hand1", "hand2", "endHand" }) Hidden(Build.Get<GameObject>(t, h));
+			foreach (string h in new[] { "hintBack", "hand1", "hand2", "endHand" }) Build.Hidden(Build.Get<GameObject>(t, h));
 		}
 	}
 
@@ -173,7 +163,7 @@ public static class BattleScene {
 			Box2D(q, 10, 1);
 			q.AddComponent<Qin>();
 			for (int r = 0; r < 3; r++)
-				Add<BallEmitter>(At(Build.Obj("emitter" + (r + 1), q), r == 1 ? 5 : -5, 0.8f - 0.6f * r, -0.5f),
+				Build.Add<BallEmitter>(At(Build.Obj("emitter" + (r + 1), q), r == 1 ? 5 : -5, 0.8f - 0.6f * r, -0.5f),
 					"qintyp", n, "baseSpeed", 1.5f, "baseEmitCD", 1.2f,
 					"Ball_ice", Prefab("Ball_ice"), "Ball_fire", Prefab("Ball_fire"), "Ball_lightning", Prefab("Ball_lightning"));
 		}
@@ -200,7 +190,7 @@ public static class BattleScene {
 		GameObject go = Build.Prefab(path);
 		go.AddComponent<SpriteRenderer>();
 		Box2D(go, w, h);
-		Add<T>(go, fields);
+		Build.Add<T>(go, fields);
 		return go;
 	}
 
@@ -223,7 +213,7 @@ public static class BattleScene {
 		Shot<Jineng9>("Fx_QQQ", 10, 0.8f, "speed", 4f);
 		Shot<Jineng10>("Fx_EEE", 6, 6);
 		Shot<Jineng11>("Fx_WWW", 1.2f, 1.2f, "baseSpeed", 6f);
-		Add<Jineng13a>(Build.Prefab("Fx_QQW1"));   // it only rains Fx_QQW2
+		Build.Add<Jineng13a>(Build.Prefab("Fx_QQW1"));   // it only rains Fx_QQW2
 		Shot<Jineng13b>("Fx_QQW2", 0.6f, 0.6f, "baseSpeed", 12f);
 		Shot<Jineng15>("Fx_EEW", 1.5f, 1.5f, "baseSpeed", 8f);
 		Shot<Jineng16>("Fx_QWW", 1.5f, 3);
@@ -247,14 +237,14 @@ public static class BattleScene {
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<Animator>();
 		Box2D(go, 1, 1);
-		Add<T>(go, "BloodBar", Bar(go), "attackInterval", 1f);
+		Build.Add<T>(go, "BloodBar", Bar(go), "attackInterval", 1f);
 	}
 
 	// ---- monsters ----
 
 	static GameObject Bar(GameObject owner) {
 		GameObject bar = At(Build.Obj("BloodBar", owner), 0, 0.7f);
-		GuaiBloodBar gb = Add<GuaiBloodBar>(bar, "iniScale", 1f);
+		GuaiBloodBar gb = Build.Add<GuaiBloodBar>(bar, "iniScale", 1f);
 		Build.Get<GameObject>(gb, "bloodBar").AddComponent<SpriteRenderer>();
 		return bar;
 	}
@@ -274,9 +264,9 @@ public static class BattleScene {
 		all[fields.Length + 1] = Bar(m);
 		all[fields.Length + 2] = "groundT";
 		all[fields.Length + 3] = At(Build.Obj("groundT", m), 0, -0.5f).transform;
-		Add<T>(m, all);
+		Build.Add<T>(m, all);
 		foreach (Transform t in m.transform)
-			if (t.name.Contains("Fx")) Hidden(t.gameObject).AddComponent<SpriteRenderer>();
+			if (t.name.Contains("Fx")) Build.Hidden(t.gameObject).AddComponent<SpriteRenderer>();
 		if (ranged) {
 			GameObject at = At(Build.Obj("attackTrigger", m), 0, -2);
 			Box2D(at, 1, 3);
@@ -304,7 +294,7 @@ public static class BattleScene {
 		MonsterShot("Fx_guai3a", 0, 8);
 		MonsterShot("Fx_guai4a", 1, 15);
 		MonsterShot("Fx_boss1a", 2, 30);
-		Add<GuaiSkills>(Build.Prefab("Guai_skills"));
+		Build.Add<GuaiSkills>(Build.Prefab("Guai_skills"));
 	}
 
 	// ---- drops, labels, doors, the finale ----
@@ -319,14 +309,14 @@ public static class BattleScene {
 			h.AddComponent<tk2dTextMesh>();
 			h.AddComponent<HurtLabel>();
 		}
-		Add<Door1Close>(Build.Prefab("door1_close"));
-		Add<Finale>(Build.Prefab("FinalM"));
+		Build.Add<Door1Close>(Build.Prefab("door1_close"));
+		Build.Add<Finale>(Build.Prefab("FinalM"));
 	}
 
 	static void Drop<T>(string path, params object[] fields) where T : Component {
 		GameObject go = Build.Prefab(path);
 		go.AddComponent<Rigidbody>();
 		Box3D(go, 0.3f, 0.3f, 0.3f);
-		Add<T>(go, fields);
+		Build.Add<T>(go, fields);
 	}
 }

@@ -17,16 +17,6 @@ public static class MenuScene {
 			for (int b = 1; b <= 5; b++) Build.Set(ll, "B" + b, Build.Child<LevelButton>(list, "B" + b).gameObject);
 			Build.Set(lp, "L" + l, list);
 		}
-		// the door that closes over the menu on the way into a battle
-		Build.Add<Door1Close>(Build.Prefab("MenuDoorClose"));
-	}
-
-	// AddComponent, set the named fields, then fill the rest.
-	static T Add<T>(GameObject go, params object[] fields) where T : Component, new() {
-		T c = go.AddComponent<T>();
-		for (int i = 0; i < fields.Length; i += 2) Build.Set(c, (string)fields[i], fields[i + 1]);
-		Build.Fill(c);
-		return c;
 	}
 
 	// An object with a widget of type T and a TweenAlpha, as the hints fade their labels and icons.
@@ -37,12 +27,10 @@ public static class MenuScene {
 		return go;
 	}
 
-	static GameObject Hidden(GameObject go) { go.SetActive(false); return go; }
-
 	static GameObject Hint(GameObject parent, string name, string text) {
 		GameObject go = Build.Obj(name, parent);
 		go.AddComponent<UILabel>().text = text;
-		return Hidden(go);
+		return Build.Hidden(go);
 	}
 
 	// Moves the children a controller was filled with onto the page that shows them.
@@ -63,41 +51,41 @@ public static class MenuScene {
 		TweenAlpha hintLtw = hint.GetComponent<TweenAlpha>();
 		hintLtw.to = 0;
 		GameObject goldHint = Build.Obj("goldHint");
-		Add<GoldHint>(goldHint, "numL", Faded<UILabel>("numL", goldHint), "iconS", Faded<UISprite>("iconS", goldHint));
+		Build.Add<GoldHint>(goldHint, "numL", Faded<UILabel>("numL", goldHint), "iconS", Faded<UISprite>("iconS", goldHint));
 		GameObject cryHint = Build.Obj("cryHint");
-		Add<CryHint>(cryHint, "numL", Faded<UILabel>("numL", cryHint), "iconS", Faded<UISprite>("iconS", cryHint));
+		Build.Add<CryHint>(cryHint, "numL", Faded<UILabel>("numL", cryHint), "iconS", Faded<UISprite>("iconS", cryHint));
 		Build.Obj("dot5").AddComponent<UISprite>();
 
 		GameObject tut = Build.Obj("MenuTutorial");
-		Add<MenuTutorial>(tut, "hint0", Hint(tut, "hint0", "Tap the second skill"), "hint1", Hint(tut, "hint1", "Upgrade it"),
+		Build.Add<MenuTutorial>(tut, "hint0", Hint(tut, "hint0", "Tap the second skill"), "hint1", Hint(tut, "hint1", "Upgrade it"),
 			"hint3", Hint(tut, "hint3", "Open the gems and tap the second gem"), "hint4", Hint(tut, "hint4", "Equip it"),
 			"hint6", Hint(tut, "hint6", "Open the levels and pick one"));
 		GameObject tut3 = Build.Obj("MenuTutorial3");
-		Add<MenuTutorial3>(tut3, "hint1", Hint(tut3, "hint1", "Open the heroes and tap the second hero"));
+		Build.Add<MenuTutorial3>(tut3, "hint1", Hint(tut3, "hint1", "Open the heroes and tap the second hero"));
 
 		// page 1: the hero, with the four skills and the equipped crystal
 		GameObject[] skills = new GameObject[5];
 		for (int s = 1; s <= 4; s++)
-			skills[s] = Add<SkillInfo>(Build.Obj("skillInfo" + s, page1), "typ", s, "basePrice", 100, "levelPrice", 100,
+			skills[s] = Build.Add<SkillInfo>(Build.Obj("skillInfo" + s, page1), "typ", s, "basePrice", 100, "levelPrice", 100,
 				"p1Control", p1, "goldManager", gm).gameObject;
-		Add<Page1Control>(p1, "skillInfo1", skills[1], "skillInfo2", skills[2], "skillInfo3", skills[3], "skillInfo4", skills[4]);
+		Build.Add<Page1Control>(p1, "skillInfo1", skills[1], "skillInfo2", skills[2], "skillInfo3", skills[3], "skillInfo4", skills[4]);
 		Move(p1, page1);
-		GameObject equip = Hidden(Build.Obj("equipCrystal", page1));
+		GameObject equip = Build.Hidden(Build.Obj("equipCrystal", page1));
 		equip.AddComponent<UISprite>();
 
 		// page 2: crystals; three packs of ten bought with gold
-		Add<CrystalManager>(cry, "p1Control", p1, "fx_hc", Resources.Load("fx_hc"), "equipCrystal", equip,
-			"putBackB", Hidden(Build.Obj("putBackB", page1)), "crystalBack", Hidden(Build.Obj("crystalBack", page1)),
+		Build.Add<CrystalManager>(cry, "p1Control", p1, "fx_hc", Resources.Load("fx_hc"), "equipCrystal", equip,
+			"putBackB", Build.Hidden(Build.Obj("putBackB", page1)), "crystalBack", Build.Hidden(Build.Obj("crystalBack", page1)),
 			"addB", Build.Obj("addB", page1), "hintL", hintL, "hintLtw", hintLtw, "menuTutorial", tut, "menuCtrl", mc,
 			"L1ToL2Num", 3, "L2ToL3Num", 3, "L3ToL4Num", 3);
 		Move(cry, page2);
 		for (int t = 1; t <= 3; t++)
-			Add<BuyCrystal>(Build.Obj("buyC" + t, page2), "typ", t, "cryManager", cry, "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm);
+			Build.Add<BuyCrystal>(Build.Obj("buyC" + t, page2), "typ", t, "cryManager", cry, "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm);
 
 		// page 3: level select
 		GameObject lpages = Build.Obj("LPages", page3);
 		Build.Obj("Selected", lpages);
-		Add<Page3Control>(page3, "levelButtons", Resources.Load("LevelPage"), "LPages", lpages);
+		Build.Add<Page3Control>(page3, "levelButtons", Resources.Load("LevelPage"), "LPages", lpages);
 
 		// page 4: heroes 2-7 unlock at these hero levels and cost crystals
 		int[] unlock = { 0, 0, 10, 20, 35, 55, 85, 120 };
@@ -105,19 +93,19 @@ public static class MenuScene {
 		Build.Set(qm, "p1Control", p1);
 		Build.Set(qm, "startManager", start);
 		for (int q = 2; q <= 7; q++)
-			Build.Set(qm, "qinInfo" + q, Add<QinItem>(Build.Obj("qinInfo" + q, page4), "typ", q, "unlockLevel", unlock[q], "price", 10 * q).gameObject);
+			Build.Set(qm, "qinInfo" + q, Build.Add<QinItem>(Build.Obj("qinInfo" + q, page4), "typ", q, "unlockLevel", unlock[q], "price", 10 * q).gameObject);
 		Build.Fill(qm);
 
 		// page 5: the encyclopedia; skills (upgrades 1-13) and monsters (achievements 1-8), monsters shown first
-		GameObject skillList = Hidden(Build.Obj("skillList", page5)), monsterList = Build.Obj("monsterList", page5);
-		for (int j = 1; j <= 13; j++) Add<JNUpgrade>(Build.Obj("jn" + j, skillList), "id", j, "stepPrice", 100);
-		for (int a = 1; a <= 8; a++) Add<Achv>(Build.Obj("achv" + a, monsterList), "typ", a);
-		Add<Page5Control>(page5, "skillList", skillList, "monsterList", monsterList);
+		GameObject skillList = Build.Hidden(Build.Obj("skillList", page5)), monsterList = Build.Obj("monsterList", page5);
+		for (int j = 1; j <= 13; j++) Build.Add<JNUpgrade>(Build.Obj("jn" + j, skillList), "id", j, "stepPrice", 100);
+		for (int a = 1; a <= 8; a++) Build.Add<Achv>(Build.Obj("achv" + a, monsterList), "typ", a);
+		Build.Add<Page5Control>(page5, "skillList", skillList, "monsterList", monsterList);
 
 		UICamera uiCa = Build.Child<UICamera>(start, "menuCamera");
 		uiCa.enabled = false;
-		Add<MenuControl>(mc, "page1", page1, "page2", page2, "page3", page3, "page4", page4, "page5", page5, "p1Control", p1,
-			"uiCa", uiCa, "door1_close", Resources.Load("MenuDoorClose"));
+		Build.Add<MenuControl>(mc, "page1", page1, "page2", page2, "page3", page3, "page4", page4, "page5", page5, "p1Control", p1,
+			"uiCa", uiCa, "door1_close", Resources.Load("door1_close"));
 
 		// the start screen: the logo and buttons fade in over the background, which has slid up; it fades out
 		GameObject startUI = Faded<UIPanel>("startUI", start);
@@ -132,14 +120,14 @@ public static class MenuScene {
 		startBack.AddComponent<TweenScale>();
 		GameObject libao = Build.Obj("LiBao");
 		Build.Add<LiBao>(libao);
-		Hidden(libao);
-		StartMenu sm = Add<StartMenu>(start, "p1Control", p1, "menuControl", mc, "cryManager", cry, "menuTutorial", tut,
+		Build.Hidden(libao);
+		StartMenu sm = Build.Add<StartMenu>(start, "p1Control", p1, "menuControl", mc, "cryManager", cry, "menuTutorial", tut,
 			"menuTutorial3", tut3, "startUI", startUI, "logo", logo, "otherB", otherB, "startB", startB, "startBack", startBack,
-			"libao", libao, "aboutM", Hidden(Build.Obj("aboutM", start)), "libaoB", Hidden(Build.Obj("libaoB", start)),
+			"libao", libao, "aboutM", Build.Hidden(Build.Obj("aboutM", start)), "libaoB", Build.Hidden(Build.Obj("libaoB", start)),
 			"menuCamera", uiCa);
 		Build.Get<Camera>(sm, "fxCamera").enabled = false;
 
 		// the store: prices come from the billing plugin; bought gold and crystals show on goldHint
-		Add<GoogleIABEventListener>(Build.Obj("Store"), "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm, "gHint", goldHint);
+		Build.Add<GoogleIABEventListener>(Build.Obj("Store"), "hintL", hintL, "hintLtw", hintLtw, "goldManager", gm, "gHint", goldHint);
 	}
 }
