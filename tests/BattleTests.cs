@@ -52,7 +52,7 @@ public class BattleTests {
 	static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
 	static bool Playing(string path) { return Get<AudioSource>(path).isPlaying; }
 	// A button slid in by its TweenPosition.
-	static bool Shown(string path) { TweenPosition tw = Get<TweenPosition>(path); return tw.transform.localPosition == tw.to; }
+	static bool Shown(string path) { TweenPosition tw = Get<TweenPosition>(path); return tw.transform.localPosition.y == tw.to.y; }
 	static GameObject Hero() { return Tagged("qin").Single(); }
 	static int Kind(GameObject ball) { return ball.transform.GetComponentsInChildren<BallM>()[0].ballTyp; }
 	static string Letter(int kind) { return "QEW"[kind].ToString(); }

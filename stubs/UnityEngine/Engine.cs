@@ -85,10 +85,7 @@ namespace UnityEngine {
 				else Call((Component)p.owner, p.method);
 			}
 			foreach (Coroutine c in coroutines.ToList()) {
-				if (!coroutines.Contains(c)) continue;
-				WaitForSeconds w = c.waitingFor as WaitForSeconds;
-				if (w != null && w.until > Time.time) continue;
-				if (!Step(c)) coroutines.Remove(c);
+				if (coroutines.Contains(c) && !Step(c)) coroutines.Remove(c);
 			}
 			touch = null; key = null;
 			EndOfFrame();
@@ -175,7 +172,6 @@ namespace UnityEngine {
 		internal static bool Step(Coroutine c) {
 			try {
 				if (!c.routine.MoveNext()) return false;
-				c.waitingFor = c.routine.Current;
 				return true;
 			} catch (Exception e) { Report(e); return false; }
 		}

@@ -132,22 +132,17 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; internal object waitingFor; }
-	public class AsyncOperation { public bool isDone { get { return true; } } public float progress { get { return 1f; } } }
-	public class WaitForSeconds { internal float until; public WaitForSeconds(float seconds) { until = Time.time + seconds; } }
+	public class Coroutine { internal IEnumerator routine; internal MonoBehaviour owner; }
+	public class AsyncOperation { public float progress { get { return 1f; } } }
 
 	public class MonoBehaviour : Behaviour {
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.time + time }); }
-		public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.owner == (object)this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.owner == (object)this && p.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(p => p.owner == (object)this && p.method == methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			Coroutine c = new Coroutine { routine = routine, owner = this };
 			if (Engine.Step(c)) Engine.coroutines.Add(c);
 			return c;
 		}
 		public static void print(object message) { Debug.Log(message); }
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -155,7 +150,6 @@ namespace UnityEngine {
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion rotation = Quaternion.identity;
 
 		public Vector3 position {
 			get { return parentT == null ? localPosition : parentT.position + localPosition; }
@@ -192,6 +186,5 @@ namespace UnityEngine {
 			}
 			return t;
 		}
-		public Transform Find(string name) { return FindChild(name); }
 	}
 }
