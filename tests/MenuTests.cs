@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -39,14 +38,6 @@ public class MenuTests : IDisposable {
 		Wait(9);
 		Send("StartMenu", "StartGame");
 		Wait(1);
-	}
-
-	static string Output(Action action) {
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { action(); } finally { Console.SetOut(old); }
-		return sw.ToString();
 	}
 
 	[Fact]
@@ -410,21 +401,21 @@ public class MenuTests : IDisposable {
 	[Fact]
 	public void PlatformCallsReachTheActivityAndTheOfferWall() {
 		Start();
-		Assert.Contains("[activity] _Quit", Output(() => TestHost.Run("key escape")));
-		Assert.Contains("[activity] _MoreGames", Output(() => Send("StartMenu", "MoreGames")));
+		Assert.Contains("[activity] _Quit", TestHost.Output(() => TestHost.Run("key escape")));
+		Assert.Contains("[activity] _MoreGames", TestHost.Output(() => Send("StartMenu", "MoreGames")));
 		Send("StartMenu", "About");
 		Assert.True(Shown("StartMenu/aboutM"));
 		Send("StartMenu", "CloseAbout");
 		Assert.False(Shown("StartMenu/aboutM"));
 
 		Menu("gold", 50, "extra_gold", 100, "dmtotal", 30, "exp", PublicData.LvExp(10));
-		Assert.DoesNotContain("_Quit", Output(() => TestHost.Run("key escape")));
-		Assert.Contains("[offer wall] SpendTapPoints 50", Output(() => Send("MenuControl/page1/skillInfo1", "Upgrade")));
+		Assert.DoesNotContain("_Quit", TestHost.Output(() => TestHost.Run("key escape")));
+		Assert.Contains("[offer wall] SpendTapPoints 50", TestHost.Output(() => Send("MenuControl/page1/skillInfo1", "Upgrade")));
 		Assert.Equal(0, Pref("gold"));
 		Assert.Equal(50, Pref("extra_gold"));
 		Send("MenuControl", "OpenMenu4");
 		Send("MenuControl/page4", "ShowQinInfo2");
-		Assert.Contains("[activity] SpendDMPoints 15", Output(() => Send("MenuControl/page4/qinInfo2", "Buy")));
+		Assert.Contains("[activity] SpendDMPoints 15", TestHost.Output(() => Send("MenuControl/page4/qinInfo2", "Buy")));
 		Assert.Equal(15, Pref("dmconsumed"));
 		Assert.Equal(0, Pref("crystal"));
 	}

@@ -1,19 +1,10 @@
 // The rules the jobs rest on: PublicData's curves, stats and counters, and GoldManager's wallet.
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class RulesTests {
 	public RulesTests() { TestHost.Start(); PlayerPrefs.DeleteAll(); }
-
-	static string Output(Action action) {
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { action(); } finally { Console.SetOut(old); }
-		return sw.ToString();
-	}
 
 	[Fact]
 	public void LevelStartsExactlyAtItsExperienceThreshold() {
@@ -124,14 +115,14 @@ public class RulesTests {
 		GoldManager.SetGold(100);
 		GoldManager.AddGold(50);
 		PlayerPrefs.SetInt("extra_gold", 30);
-		Assert.Equal("", Output(() => Assert.True(GoldManager.SpendGold(150))).Trim());
+		Assert.Equal("", TestHost.Output(() => Assert.True(GoldManager.SpendGold(150))).Trim());
 		Assert.Equal(0, PlayerPrefs.GetInt("gold"));
 		GoldManager.SetGold(20);
-		Assert.Contains("SpendTapPoints 25", Output(() => Assert.True(GoldManager.SpendGold(45))));
+		Assert.Contains("SpendTapPoints 25", TestHost.Output(() => Assert.True(GoldManager.SpendGold(45))));
 		Assert.Equal(0, PlayerPrefs.GetInt("gold"));
 		Assert.Equal(5, PlayerPrefs.GetInt("extra_gold"));
 		GoldManager.SetGold(4);
-		Assert.Equal("", Output(() => Assert.False(GoldManager.SpendGold(10))).Trim());
+		Assert.Equal("", TestHost.Output(() => Assert.False(GoldManager.SpendGold(10))).Trim());
 		Assert.Equal(4, PlayerPrefs.GetInt("gold"));
 		Assert.Equal(5, PlayerPrefs.GetInt("extra_gold"));
 	}
@@ -142,13 +133,13 @@ public class RulesTests {
 		GoldManager.AddCrystal(5);
 		PlayerPrefs.SetInt("dmtotal", 20);
 		PlayerPrefs.SetInt("dmconsumed", 2);
-		Assert.Equal("", Output(() => Assert.True(GoldManager.SpendCrystal(15))).Trim());
+		Assert.Equal("", TestHost.Output(() => Assert.True(GoldManager.SpendCrystal(15))).Trim());
 		Assert.Equal(0, PlayerPrefs.GetInt("crystal"));
 		GoldManager.SetCrystal(3);
-		Assert.Contains("[activity] SpendDMPoints 7", Output(() => Assert.True(GoldManager.SpendCrystal(10))));
+		Assert.Contains("[activity] SpendDMPoints 7", TestHost.Output(() => Assert.True(GoldManager.SpendCrystal(10))));
 		Assert.Equal(0, PlayerPrefs.GetInt("crystal"));
 		Assert.Equal(9, PlayerPrefs.GetInt("dmconsumed"));
-		Assert.Equal("", Output(() => Assert.False(GoldManager.SpendCrystal(12))).Trim());
+		Assert.Equal("", TestHost.Output(() => Assert.False(GoldManager.SpendCrystal(12))).Trim());
 		Assert.Equal(9, PlayerPrefs.GetInt("dmconsumed"));
 	}
 }

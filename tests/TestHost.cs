@@ -1,6 +1,7 @@
 // Starts the game as the host does, on a first launch, and drives it with the host's commands.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -27,6 +28,15 @@ public static class TestHost {
 		.Where(t => t.Namespace == null && !t.IsGenericTypeDefinition)
 		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 		.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null) is Array ? ((Array)f.GetValue(null)).Clone() : f.GetValue(null));
+
+	// What the game prints while the action runs.
+	public static string Output(Action action) {
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(sw);
+		try { action(); } finally { Console.SetOut(old); }
+		return sw.ToString();
+	}
 
 	public static string Run(string command) { return Host.Exec(command); }
 	public static void Wait(float seconds) { Host.Wait(seconds); }

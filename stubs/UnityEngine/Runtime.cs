@@ -90,7 +90,9 @@ namespace UnityEngine {
 	public class Camera : Behaviour {
 		static List<Camera> cameras = new List<Camera>();
 		public Camera() { cameras.Add(this); }
-		public static Camera[] allCameras { get { return cameras.Where(c => !c.destroyed && c.enabled && c.awoken && c.gameObject.activeInHierarchy).ToArray(); } }
+		public static Camera[] allCameras {
+			get { cameras.RemoveAll(c => c.destroyed); return cameras.Where(c => c.enabled && c.awoken && c.gameObject.activeInHierarchy).ToArray(); }
+		}
 		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
 		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, -10), new Vector3(0, 0, 1)); }
