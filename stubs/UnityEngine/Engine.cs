@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public static class Engine {
-		internal class Pending { public object owner; public string method; public float due; public Action action; }
+		internal class Pending { public object owner; public string method; public float due; }
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static List<Pending> invokes = new List<Pending>();
@@ -73,16 +73,14 @@ namespace UnityEngine {
 			while (fixedTime >= 0.02f) {
 				fixedTime -= 0.02f;
 				Time.deltaTime = 0.02f;
-				foreach (Behaviour b in Live<Behaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "FixedUpdate");
-				foreach (Rigidbody r in Live<Rigidbody>()) r.Step(0.02f);
+				foreach (Behaviour b in Enabled<Behaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "FixedUpdate");
+				foreach (Rigidbody r in Enabled<Rigidbody>()) r.Step(0.02f);
 				Triggers();
 			}
 			Time.deltaTime = frameDelta;
-			foreach (Behaviour b in Live<Behaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
+			foreach (Behaviour b in Enabled<Behaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update");
 			foreach (Pending p in invokes.Where(p => p.due <= Time.time).OrderBy(p => p.due).ToList()) {
-				if (!invokes.Remove(p)) continue;
-				if (p.action != null) p.action();
-				else Call((Component)p.owner, p.method);
+				if (invokes.Remove(p)) Call((Component)p.owner, p.method);
 			}
 			foreach (Coroutine c in coroutines.ToList()) {
 				if (coroutines.Contains(c) && !Step(c)) coroutines.Remove(c);
@@ -93,7 +91,7 @@ namespace UnityEngine {
 
 		static void StartPending() {
 			for (int round = 0; round < 10; round++) {
-				List<Behaviour> todo = Live<Behaviour>().Where(b => !b.started).ToList();
+				List<Behaviour> todo = Enabled<Behaviour>().Where(b => !b.started).ToList();
 				if (todo.Count == 0) return;
 				foreach (Behaviour b in todo)
 					if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
@@ -101,8 +99,7 @@ namespace UnityEngine {
 		}
 
 		// Enabled behaviours on active scene objects, as a snapshot in creation order.
-		internal static List<T> Enabled<T>() where T : Component { return Live<T>(); }
-		static List<T> Live<T>() where T : Component {
+		internal static List<T> Enabled<T>() where T : Component {
 			List<T> list = new List<T>();
 			foreach (GameObject g in objects.ToList())
 				if (g.inScene && g.activeInHierarchy)
@@ -165,8 +162,6 @@ namespace UnityEngine {
 					coroutines.RemoveAll(r => r.owner == c);
 				}
 		}
-
-		internal static void Later(float t, Action action) { invokes.Add(new Pending { due = Time.time + t, action = action }); }
 
 		// Runs a coroutine to its next yield; false once it has ended.
 		internal static bool Step(Coroutine c) {
@@ -275,11 +270,11 @@ namespace UnityEngine {
 
 		// Trigger pairs: enter on the step the boxes start to overlap, stay while they do.
 		static void Triggers() {
-			List<Collider2D> c2 = Live<Collider2D>();
+			List<Collider2D> c2 = Enabled<Collider2D>();
 			for (int i = 0; i < c2.Count; i++)
 				for (int j = i + 1; j < c2.Count; j++)
 					Pair(c2[i], c2[j], c2[i].Overlaps(c2[j]), "OnTriggerEnter2D", "OnTriggerStay2D");
-			List<Collider> c3 = Live<Collider>();
+			List<Collider> c3 = Enabled<Collider>();
 			for (int i = 0; i < c3.Count; i++)
 				for (int j = i + 1; j < c3.Count; j++)
 					Pair(c3[i], c3[j], (c3[i].isTrigger || c3[j].isTrigger) && c3[i].Overlaps(c3[j]), "OnTriggerEnter", null);

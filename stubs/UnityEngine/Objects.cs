@@ -21,7 +21,6 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original) { return Engine.Copy(original, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Copy(original, position); }
 		public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.destroyQueue.Add(obj); }
-		public static void Destroy(Object obj, float t) { Engine.Later(t, () => Destroy(obj)); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 	}
 #pragma warning restore 660, 661
