@@ -8,16 +8,11 @@ namespace Prime31 {
 		public static void logObject(object obj) {
 			IEnumerable list = obj as IEnumerable;
 			if (list == null || obj is string) {
-				Debug.Log(obj == null ? "null" : obj.ToString());
+				Debug.Log(obj);
 				return;
 			}
-			int count = 0;
 			foreach (object item in list) {
-				Debug.Log("[" + count + "] " + item);
-				count++;
-			}
-			if (count == 0) {
-				Debug.Log("(empty " + obj.GetType().Name + ")");
+				Debug.Log(item);
 			}
 		}
 	}

@@ -1,42 +1,18 @@
 // Stand-in for the NGUI kit's BetterList<T>: a growable list whose count is the public `size`.
-using System;
+using System.Collections.Generic;
 
 public class BetterList<T> {
-	public T[] buffer = new T[0];
-	public int size;
+	private List<T> items = new List<T>();
+
+	public int size { get { return items.Count; } }
 
 	public T this[int i] {
-		get { return buffer[Check(i)]; }
-		set { buffer[Check(i)] = value; }
+		get { return items[i]; }
+		set { items[i] = value; }
 	}
 
-	public void Add(T item) {
-		if (size == buffer.Length) {
-			Array.Resize(ref buffer, Math.Max(8, size * 2));
-		}
-		buffer[size++] = item;
-	}
-
-	public bool Contains(T item) {
-		return Array.IndexOf(buffer, item, 0, size) >= 0;
-	}
-
-	public void RemoveAt(int index) {
-		Check(index);
-		size--;
-		Array.Copy(buffer, index + 1, buffer, index, size - index);
-		buffer[size] = default(T);
-	}
-
-	public void Clear() {
-		Array.Clear(buffer, 0, size);
-		size = 0;
-	}
-
-	private int Check(int i) {
-		if (i < 0 || i >= size) {
-			throw new IndexOutOfRangeException("BetterList index " + i + " of size " + size);
-		}
-		return i;
-	}
+	public void Add(T item) { items.Add(item); }
+	public bool Contains(T item) { return items.Contains(item); }
+	public void RemoveAt(int index) { items.RemoveAt(index); }
+	public void Clear() { items.Clear(); }
 }
