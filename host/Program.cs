@@ -39,7 +39,7 @@ public static class Host {
 		switch (w[0]) {
 			case "send":
 				if (w.Length < 3) return "usage: send OBJECT METHOD [VALUE]\n";
-				GameObject go = GameObject.Find(w[1]);
+				GameObject go = Find(w[1]);
 				if (go == null) return "no active object " + w[1] + "\n";
 				if (w.Length > 3) go.SendMessage(w[2], Convert(go, w[2], string.Join(" ", w.Skip(3))));
 				else go.SendMessage(w[2]);
@@ -89,6 +89,13 @@ public static class Host {
 
 	static GameObject[] Scene() {
 		return Engine.SceneObjects();
+	}
+
+	// The active object at that name or path; where several match (the level pages are all "LevelPage(Clone)"),
+	// the one nearest the middle of the screen, which is the one the player sees.
+	public static GameObject Find(string path) {
+		return Engine.SceneObjects().Where(g => ("/" + Path(g)).EndsWith("/" + path.TrimStart('/')))
+			.OrderBy(g => g.transform.position.magnitude).FirstOrDefault();
 	}
 
 	public static string Path(GameObject g) {

@@ -240,6 +240,8 @@ public class MenuTests : IDisposable {
 		Assert.Equal(500f, Obj("MenuControl/page3/LPages").transform.localPosition.y);
 		Assert.True(Shown("MenuControl/page3/upB"));
 		Assert.Equal(3, Obj("MenuControl/page3/LPages").transform.childCount - 1);
+		TestHost.Run("send " + Lv + "B3 Select");   // the host picks the page in view, whose levels are locked
+		Assert.Equal(2, PublicData.curLevel);
 		Send("MenuControl/page3", "MoveUp");
 		Wait(0.5f);
 		Assert.Equal(0f, Obj("MenuControl/page3/LPages").transform.localPosition.y);
