@@ -262,6 +262,10 @@ public class BattleTests {
 		Assert.True(Until(() => Clone("Guai_skills") == null, 7));
 		Assert.Equal(0, shown(g2) + shown(g3));
 		Assert.True(g4 != null);
+		// its skill over, Guai4 walks on to the hero and stops there to shoot
+		Assert.True(Until(() => g4.transform.position.y < 1.5f, 20));
+		TestHost.Wait(3);
+		Assert.InRange(g4.transform.position.y, 1f, 1.5f);
 
 		g2.SendMessage("HurtEffect", 0);
 		Assert.True(g2.transform.FindChild("bingFx").gameObject.activeSelf);

@@ -278,18 +278,19 @@ public static class BattleScene {
 		Shot<GuaiBullet>(path, 0.5f, 0.5f, "typ", typ, "baseSpeed", 4f, "baseDamage", damage, "levelDamage", damage / 5);
 	}
 
+	// Guai4 and Boss1 walk slowly enough to reach the hero only after their first skill, whose end sets them walking.
 	static void Monsters() {
 		Monster<Guai2>("Guai2", false, "baseExp", 10, "levelExp", 2, "baseSpeed", 0.5f, "baseHealth", 60, "levelHealth", 10,
 			"attackInterval", 1.5f, "baseDamage", 8, "levelDamage", 2);
 		Monster<Guai3>("Guai3", true, "baseExp", 12, "levelExp", 2, "baseSpeed", 0.5f, "baseHealth", 50, "levelHealth", 10,
 			"attackInterval", 3f);
-		Monster<Guai4>("Guai4", true, "baseExp", 150, "levelExp", 20, "baseSpeed", 0.4f, "baseHealth", 500, "levelHealth", 50,
+		Monster<Guai4>("Guai4", true, "baseExp", 150, "levelExp", 20, "baseSpeed", 0.2f, "baseHealth", 500, "levelHealth", 50,
 			"attackInterval", 3f);
 		Monster<Guai5>("Guai5", false, "baseExp", 150, "levelExp", 20, "baseSpeed", 0.4f, "baseHealth", 600, "levelHealth", 60,
 			"attackInterval", 2f, "baseDamage", 20, "levelDamage", 4);
 		Monster<Guai6>("Guai6", false, "baseExp", 150, "levelExp", 20, "baseSpeed", 0.4f, "baseHealth", 700, "levelHealth", 70,
 			"attackInterval", 2f, "baseDamage", 18, "levelDamage", 4);
-		Monster<Boss1>("Boss1", false, "baseExp", 400, "levelExp", 40, "baseSpeed", 0.35f, "baseHealth", 1500, "levelHealth", 150,
+		Monster<Boss1>("Boss1", false, "baseExp", 400, "levelExp", 40, "baseSpeed", 0.2f, "baseHealth", 1500, "levelHealth", 150,
 			"attackInterval", 2f, "baseDamage", 30, "levelDamage", 5);
 		MonsterShot("Fx_guai3a", 0, 8);
 		MonsterShot("Fx_guai4a", 1, 15);
