@@ -349,6 +349,8 @@ public class BattleTests {
 		Assert.Equal("昆山玉(二弦琴)", TestHost.Label("GameControl/unlockHint/nameLCn"));
 		Assert.True(Until(() => Active("GameControl/victoryM/cryInfo1/countL") && TestHost.Label("GameControl/victoryM/cryInfo1/countL") == "+5", 6));
 		Assert.Equal(3, PlayerPrefs.GetInt("levelRate1"));
+		Assert.True(Until(() => Shown("GameControl/victoryM/rateS"), 2));
+		Assert.False(Shown("GameControl/victoryM/rateA") || Shown("GameControl/victoryM/rateB"));
 		Assert.Equal(1, PlayerPrefs.GetInt("curSNum"));
 		Assert.Equal(5 + 5 + 1, PlayerPrefs.GetInt("crystal"));
 		Assert.True(Until(() => Shown("GameControl/victoryM/contiueB"), 3));

@@ -90,9 +90,9 @@ public static class BattleScene {
 			"unlockHint", Build.Hidden(Obj("unlockHint", gc, typeof(UnlockHint))), "libao", Build.Hidden(Obj("libao", gc, typeof(LiBao))),
 			"bossHintL", Obj("bossHintL", gc, typeof(UILabel), typeof(TweenScale)),
 			"levelHintL", At(Obj("levelHintL", gc, typeof(UILabel)), -480, 160),
-			"rateS", Obj("rateS", victoryM, typeof(TweenPosition), typeof(TweenScale)),
-			"rateA", Obj("rateA", victoryM, typeof(TweenPosition), typeof(TweenScale)),
-			"rateB", Obj("rateB", victoryM, typeof(TweenPosition), typeof(TweenScale)),
+			"rateS", Rate("rateS", victoryM),
+			"rateA", Rate("rateA", victoryM),
+			"rateB", Rate("rateB", victoryM),
 			"cryInfo1", Obj("cryInfo1", victoryM, typeof(AudioSource), typeof(CryBonus)),
 			"cryInfo2", Obj("cryInfo2", gc, typeof(AudioSource), typeof(CryBonus)),
 			"trophyManager", tm, "dazhaoB", dazhaoB, "uiCa", uiCa, "storeCtrl", store, "door1_close", Prefab("door1_close"),
@@ -140,6 +140,13 @@ public static class BattleScene {
 		tw.from = new Vector3(0, -400, 0);
 		tw.to = new Vector3(0, -250, 0);
 		return tw;
+	}
+
+	// A rate stamp: slides in with its TweenPosition, as the buttons do, and grows with its TweenScale.
+	static GameObject Rate(string name, GameObject parent) {
+		GameObject go = SlideIn(name, parent).gameObject;
+		go.AddComponent<TweenScale>();
+		return go;
 	}
 
 	static GameObject Factory(string name) {
