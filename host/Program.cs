@@ -19,7 +19,6 @@ public static class Host {
 	}
 
 	public static int Main(string[] args) {
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		string save = args.Length == 2 && args[0] == "--save" ? args[1] : null;
 		if (save != null) PlayerPrefs.LoadFile(save);
 		Start();
@@ -48,7 +47,7 @@ public static class Host {
 			case "touch":
 				TouchPhase phase;
 				if (w.Length != 4 || !Enum.TryParse(w[3], true, out phase)) return "usage: touch X Y began|moved|ended\n";
-				Engine.Touch(new Vector2(float.Parse(w[1]), float.Parse(w[2])), phase);
+				Engine.Touch(new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)), phase);
 				Engine.Run(Frame);
 				return "";
 			case "key":
@@ -58,7 +57,7 @@ public static class Host {
 				return "";
 			case "wait":
 				float seconds;
-				if (w.Length != 2 || !float.TryParse(w[1], out seconds)) return "usage: wait SECONDS\n";
+				if (w.Length != 2 || !float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "usage: wait SECONDS\n";
 				Wait(seconds);
 				return "";
 			case "show":
