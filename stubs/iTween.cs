@@ -12,7 +12,7 @@ public class iTween : MonoBehaviour {
 	private Kind kind;
 	private float time = 1f;
 	private float elapsed;
-	private bool started;
+	private bool begun;
 	private bool done;
 
 	// MoveTo: the end (an axis left out of the hash keeps its start value); the start is taken on the first Update.
@@ -67,8 +67,8 @@ public class iTween : MonoBehaviour {
 		if (done) {
 			return;
 		}
-		if (!started) {
-			started = true;
+		if (!begun) {
+			begun = true;
 			start = isLocal ? transform.localPosition : transform.position;
 			end = new Vector3(hasX ? end.x : start.x, hasY ? end.y : start.y, hasZ ? end.z : start.z);
 		}
