@@ -36,11 +36,12 @@ public static class Build {
 				if (!typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
 				if ((UnityEngine.Object)f.GetValue(c) != null) continue;
 				if (f.FieldType == typeof(GameObject)) f.SetValue(c, Obj(f.Name, c.gameObject));
-				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform)) {
+				else if (f.FieldType == typeof(Transform)) f.SetValue(c, Obj(f.Name, c.gameObject).transform);
+				else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract) {
 					Component made = Obj(f.Name, c.gameObject).AddComponent(f.FieldType);
 					f.SetValue(c, made);
 					Fill(made);
-				} else if (f.FieldType == typeof(Transform)) f.SetValue(c, Obj(f.Name, c.gameObject).transform);
+				}
 			}
 	}
 

@@ -61,12 +61,12 @@ public static class Host {
 				Wait(seconds);
 				return "";
 			case "show":
-				return Lines(Scene().Where(g => g.GetComponent<UILabel>() != null && g.GetComponent<UILabel>().text != "")
+				return Lines(Engine.SceneObjects().Where(g => g.GetComponent<UILabel>() != null && g.GetComponent<UILabel>().text != "")
 					.Select(g => Path(g) + ": " + g.GetComponent<UILabel>().text));
 			case "prefs":
 				return Lines(PlayerPrefs.All.Where(p => w.Length == 1 || w.Skip(1).Contains(p.Key)).Select(p => p.Key + " = " + p.Value));
 			case "objects":
-				return Lines(Scene().Where(g => w.Length == 1 || g.tag == w[1]).Select(g => Path(g) + " [" + g.tag + "] " + g.transform.position));
+				return Lines(Engine.SceneObjects().Where(g => w.Length == 1 || g.tag == w[1]).Select(g => Path(g) + " [" + g.tag + "] " + g.transform.position));
 			default:
 				return "commands: send OBJECT METHOD [VALUE], touch X Y began|moved|ended, key escape, wait SECONDS, show, prefs [KEY...], objects [TAG], quit\n";
 		}
@@ -84,10 +84,6 @@ public static class Host {
 					if (m.Name == method && m.GetParameters().Length == 1)
 						return System.Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
 		return value;
-	}
-
-	static GameObject[] Scene() {
-		return Engine.SceneObjects();
 	}
 
 	// The active object at that name or path; where several match (the level pages are all "LevelPage(Clone)"),
