@@ -514,6 +514,29 @@ public class BattleTests {
 		m.SendMessage("JinengHurt", new Vector2(20, 778));
 		Frame();
 		Assert.Equal(20 / 60f, m.transform.FindChild("BloodBar/bloodBar").localScale.x, 3);
+
+		// the blast QQ's shot leaves where it hits deals its own damage under its own id; a pulsing field hits once a pulse
+		PublicData.curLevel = 101;
+		Spawn("Guai2", -3, 2);
+		Spawn("Guai2", 0, 2);
+		Frame();
+		Spawn("Fx_QQ1", -3, 0.5f);
+		Frame();
+		Spawn("Fx_QW1", 0, 0.5f);
+		Assert.Equal(new[] { "60", "60", "60", "66" }, HurtNumbers(1));
+		Spawn("Guai2", 3, 2);
+		Frame();
+		Spawn("Fx_WE", 3, 1.2f);
+		Assert.Equal(Enumerable.Repeat("22", 6), HurtNumbers(2.7f));
+	}
+
+	// The numbers the new hurt labels show while the frames of the given seconds run.
+	static List<string> HurtNumbers(float seconds) {
+		Func<IEnumerable<GameObject>> labels = () => Engine.SceneObjects().Where(g => g.name.StartsWith("hurtLabel"));
+		var old = new HashSet<GameObject>(labels());
+		var seen = new Dictionary<GameObject, string>();
+		Until(() => { foreach (GameObject g in labels().Where(g => !old.Contains(g))) seen[g] = g.GetComponent<tk2dTextMesh>().text; return false; }, seconds);
+		return seen.Values.ToList();
 	}
 
 	[Fact]

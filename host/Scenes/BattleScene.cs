@@ -256,7 +256,7 @@ public static class BattleScene {
 		return bar;
 	}
 
-	// Tag "monster", layer 8, a 1x1 box, the blood bar, groundT at its feet, effect children (hidden, with
+	// Tag "monster", layer 8, a half-unit box (it grows with the monster as it walks down), the blood bar, groundT at its feet, effect children (hidden, with
 	// SpriteRenderers) and, for those that shoot from afar, an attackTrigger reaching 3 units below.
 	static void Monster<T>(string path, bool ranged, params object[] fields) where T : Component {
 		GameObject m = Build.Prefab(path);
@@ -264,7 +264,7 @@ public static class BattleScene {
 		m.layer = 8;
 		m.AddComponent<SpriteRenderer>();
 		m.AddComponent<Animator>();
-		Box2D(m, 1, 1);
+		Box2D(m, 0.5f, 0.5f);
 		object[] all = new object[fields.Length + 4];
 		fields.CopyTo(all, 0);
 		all[fields.Length] = "BloodBar";

@@ -73,6 +73,7 @@ namespace UnityEngine {
 			while (fixedTime >= 0.02f) {
 				fixedTime -= 0.02f;
 				Time.deltaTime = 0.02f;
+				StartPending();
 				foreach (Behaviour b in Enabled<Behaviour>()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "FixedUpdate");
 				foreach (Rigidbody r in Enabled<Rigidbody>()) r.Step(0.02f);
 				Triggers();
@@ -268,7 +269,8 @@ namespace UnityEngine {
 			return value;
 		}
 
-		// Trigger pairs: enter on the step the boxes start to overlap, stay while they do.
+		// Trigger pairs: enter on the step the boxes start to overlap, stay while they do; a pair ends when either
+		// collider is disabled, inactive or destroyed.
 		static void Triggers() {
 			List<Collider2D> c2 = Enabled<Collider2D>();
 			for (int i = 0; i < c2.Count; i++)
@@ -278,7 +280,8 @@ namespace UnityEngine {
 			for (int i = 0; i < c3.Count; i++)
 				for (int j = i + 1; j < c3.Count; j++)
 					Pair(c3[i], c3[j], (c3[i].isTrigger || c3[j].isTrigger) && c3[i].Overlaps(c3[j]), "OnTriggerEnter", null);
-			touching.RemoveWhere(p => p.Item1.destroyed || p.Item2.destroyed);
+			HashSet<Object> live = new HashSet<Object>(c2.Concat<Component>(c3));
+			touching.RemoveWhere(p => !live.Contains(p.Item1) || !live.Contains(p.Item2));
 		}
 		static void Pair(Component a, Component b, bool overlap, string enter, string stay) {
 			var key = (a as Object, b as Object);

@@ -111,14 +111,16 @@ namespace UnityEngine {
 	public class Collider : Behaviour {
 		public Vector3 size = Vector3.one;
 		public bool isTrigger;
+		// The box as its object's scale sizes it.
+		internal Vector3 box { get { Vector3 s = transform.localScale; return new Vector3(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y), size.z * Mathf.Abs(s.z)); } }
 		internal bool Overlaps(Collider o) {
-			Vector3 d = transform.position - o.transform.position;
-			return Mathf.Abs(d.x) * 2 < size.x + o.size.x && Mathf.Abs(d.y) * 2 < size.y + o.size.y && Mathf.Abs(d.z) * 2 < size.z + o.size.z;
+			Vector3 d = transform.position - o.transform.position, a = box, b = o.box;
+			return Mathf.Abs(d.x) * 2 < a.x + b.x && Mathf.Abs(d.y) * 2 < a.y + b.y && Mathf.Abs(d.z) * 2 < a.z + b.z;
 		}
 		// Where the ray enters this box, if it does within max.
 		internal float? Hit(Ray ray, float max) {
 			float near = 0, far = max;
-			Vector3 c = transform.position;
+			Vector3 c = transform.position, size = box;
 			float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
 			float[] lo = { c.x - size.x / 2, c.y - size.y / 2, c.z - size.z / 2 }, hi = { c.x + size.x / 2, c.y + size.y / 2, c.z + size.z / 2 };
 			for (int i = 0; i < 3; i++) {
@@ -133,9 +135,12 @@ namespace UnityEngine {
 	public class Collider2D : Behaviour {
 		public Vector2 size = new Vector2(1, 1);
 		public bool isTrigger;
+		// The box as its object's scale sizes it.
+		internal Vector2 box { get { Vector3 s = transform.localScale; return new Vector2(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y)); } }
 		internal bool Overlaps(Collider2D o) {
 			Vector3 d = transform.position - o.transform.position;
-			return Mathf.Abs(d.x) * 2 < size.x + o.size.x && Mathf.Abs(d.y) * 2 < size.y + o.size.y;
+			Vector2 a = box, b = o.box;
+			return Mathf.Abs(d.x) * 2 < a.x + b.x && Mathf.Abs(d.y) * 2 < a.y + b.y;
 		}
 	}
 
@@ -154,7 +159,8 @@ namespace UnityEngine {
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) {
 			return Engine.Enabled<Collider2D>().Where(c => {
 				Vector3 p = c.transform.position;
-				float dx = Math.Max(Math.Abs(point.x - p.x) - c.size.x / 2, 0), dy = Math.Max(Math.Abs(point.y - p.y) - c.size.y / 2, 0);
+				Vector2 size = c.box;
+				float dx = Math.Max(Math.Abs(point.x - p.x) - size.x / 2, 0), dy = Math.Max(Math.Abs(point.y - p.y) - size.y / 2, 0);
 				return dx * dx + dy * dy <= radius * radius;
 			}).ToArray();
 		}
