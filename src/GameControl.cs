@@ -820,6 +820,7 @@ public class GameControl : MonoBehaviour {
     }
 
 	private void Reborn(){
+		NGUITools.SetActive(rebornM,false);
         dzFx.SetActive(false);
         dazhaoB.collider.enabled=true;
 		GameObject[] qins = GameObject.FindGameObjectsWithTag("qin");

@@ -114,7 +114,7 @@ public class Page3Control : MonoBehaviour {
 
 
 	public void BackToIni(){
-		if(!isMoving && curPage != (cl/20) + 1){
+		if(!isMoving && curPage != ((cl - 1) / 20) + 1){
 			isMoving = true;
 			iTween.MoveTo(LPages,iTween.Hash("x",0,"y",0,"z",0,"time",0.3f,"islocal",true, "oncomplete", "MoveToIniEnd", "oncompletetarget", this.gameObject));
 			Invoke("MoveToIni2",0.15f);

@@ -394,6 +394,7 @@ public class BattleTests {
 		Assert.Equal(0, Time.timeScale);
 		TestHost.Send("GameControl", "Reborn");
 		Assert.Equal(1, Time.timeScale);
+		Assert.False(Active("GameControl/rebornM"));
 		Assert.Equal("200", TestHost.Label("totalBloodL"));
 		TestHost.Wait(1);
 		Hero().SendMessage("Hurt", 1000);

@@ -132,7 +132,7 @@ public class MenuTests : IDisposable {
 		Assert.Equal(2, Pref("JNLevel3"));
 		Assert.Equal(50, Pref("gold"));
 		Assert.Equal("Lv 2", Label("MenuControl/page5/skillList/jn3/lvL"));
-		Assert.Equal("200", Label("MenuControl/page5/skillList/jn3/priceL"));
+		Assert.Equal("200", Label("MenuControl/page5/skillList/jn3/upInfo/priceL"));
 		Assert.Equal("技能伤害和特效增强！", Label("HintL"));
 		Send("MenuControl/page5/skillList/jn3", "Upgrade");
 		Assert.Equal("Not Enough Gold！", Label("HintL"));
@@ -252,6 +252,15 @@ public class MenuTests : IDisposable {
 		Wait(0.5f);
 		Assert.Equal(0f, Obj("MenuControl/page3/LPages").transform.localPosition.y);
 		Assert.Equal(2, Obj("MenuControl/page3/LPages").transform.childCount - 1);
+
+		// level 20 is the last of the first page: back from the next page to it
+		PlayerPrefs.SetInt("curLevel", 20);
+		Send("MenuControl", "OpenMenu3");
+		Send("MenuControl/page3", "MoveDown");
+		Wait(0.5f);
+		Send("MenuControl/page3", "BackToIni");
+		Wait(0.5f);
+		Assert.Equal(0f, Obj("MenuControl/page3/LPages").transform.localPosition.y);
 	}
 
 	[Fact]

@@ -76,10 +76,13 @@ public static class BattleScene {
 		GameObject victoryM = Build.Hidden(Build.Obj("victoryM", gc)), failM = Build.Hidden(Build.Obj("failM", gc));
 		GameObject crystalM = Build.Hidden(Build.Obj("crystalM", gc));
 		GameObject expInfo = Build.Hidden(Build.Obj("expInfo", gc)), goldInfo = Build.Hidden(Build.Obj("goldInfo", gc));
-		GameObject tm = Build.Obj("trophyManager", victoryM);
+		// the trophies shown stand side by side on the slots t1-t9 in pos, which centres them
+		GameObject tm = Build.Obj("trophyManager", victoryM), pos = Build.Obj("pos", tm);
 		TrophyManager trophies = tm.AddComponent<TrophyManager>();
 		foreach (string c in new[] { "c1l1", "c1l2", "c1l3", "c2l1", "c2l2", "c2l3", "c3l1", "c3l2", "c3l3" })
-			Build.Set(trophies, c, Build.Hidden(Obj(c, tm, typeof(TrophyItem))));
+			Build.Set(trophies, c, Build.Hidden(Obj(c, pos, typeof(TrophyItem))));
+		for (int i = 1; i <= 9; i++) Build.Set(trophies, "t" + i, At(Build.Obj("t" + i, pos), 250 * (i - 1), 0).transform);
+		Build.Set(trophies, "pos", pos.transform);
 		Build.Fill(trophies);
 		GameObject dazhaoB = At(Build.Obj("dazhaoB", gc), 0, 0, -100);   // behind the rays' start
 		Box3D(dazhaoB, 1, 1, 1);
@@ -297,7 +300,7 @@ public static class BattleScene {
 			"attackInterval", 2f, "baseDamage", 20, "levelDamage", 4);
 		Monster<Guai6>("Guai6", false, "baseExp", 150, "levelExp", 20, "baseSpeed", 0.4f, "baseHealth", 700, "levelHealth", 70,
 			"attackInterval", 2f, "baseDamage", 18, "levelDamage", 4);
-		Monster<Boss1>("Boss1", false, "baseExp", 400, "levelExp", 40, "baseSpeed", 0.2f, "baseHealth", 1500, "levelHealth", 150,
+		Monster<Boss1>("Boss1", false, "baseExp", 400, "levelExp", 40, "baseSpeed", 0.15f, "baseHealth", 1500, "levelHealth", 150,
 			"attackInterval", 2f, "baseDamage", 30, "levelDamage", 5);
 		MonsterShot("Fx_guai3a", 0, 8);
 		MonsterShot("Fx_guai4a", 1, 15);

@@ -19,11 +19,11 @@ public static class MenuScene {
 		}
 	}
 
-	// An object with a widget of type T and a TweenAlpha, as the hints fade their labels and icons.
-	static GameObject Faded<T>(string name, GameObject parent = null) where T : Component, new() {
+	// An object with a widget of type T and a TweenAlpha to the given alpha, as the hints fade their labels and icons.
+	static GameObject Faded<T>(string name, GameObject parent = null, float to = 1f) where T : Component, new() {
 		GameObject go = Build.Obj(name, parent);
 		go.AddComponent<T>();
-		go.AddComponent<TweenAlpha>();
+		go.AddComponent<TweenAlpha>().to = to;
 		return go;
 	}
 
@@ -46,15 +46,14 @@ public static class MenuScene {
 
 		GameObject gm = Build.Obj("GoldManager");
 		Build.Add<GoldManager>(gm);
-		GameObject hint = Faded<UILabel>("HintL");
+		GameObject hint = Faded<UILabel>("HintL", null, 0);
 		UILabel hintL = hint.GetComponent<UILabel>();
 		TweenAlpha hintLtw = hint.GetComponent<TweenAlpha>();
-		hintLtw.to = 0;
 		GameObject goldHint = Build.Obj("goldHint");
-		Build.Add<GoldHint>(goldHint, "numL", Faded<UILabel>("numL", goldHint), "iconS", Faded<UISprite>("iconS", goldHint));
+		Build.Add<GoldHint>(goldHint, "numL", Faded<UILabel>("numL", goldHint, 0), "iconS", Faded<UISprite>("iconS", goldHint, 0));
 		GameObject cryHint = Build.Obj("cryHint");
-		Build.Add<CryHint>(cryHint, "numL", Faded<UILabel>("numL", cryHint), "iconS", Faded<UISprite>("iconS", cryHint));
-		Build.Obj("dot5").AddComponent<UISprite>();
+		Build.Add<CryHint>(cryHint, "numL", Faded<UILabel>("numL", cryHint, 0), "iconS", Faded<UISprite>("iconS", cryHint, 0));
+		Build.Obj("dot5").AddComponent<UISprite>().alpha = 0;   // Achv lights it when a reward waits
 
 		GameObject tut = Build.Obj("MenuTutorial");
 		Build.Add<MenuTutorial>(tut, "hint0", Hint(tut, "hint0", "Tap the second skill"), "hint1", Hint(tut, "hint1", "Upgrade it"),
@@ -92,15 +91,25 @@ public static class MenuScene {
 		QinManager qm = page4.AddComponent<QinManager>();
 		Build.Set(qm, "p1Control", p1);
 		Build.Set(qm, "startManager", start);
-		for (int q = 2; q <= 7; q++)
-			Build.Set(qm, "qinInfo" + q, Build.Add<QinItem>(Build.Obj("qinInfo" + q, page4), "typ", q, "unlockLevel", unlock[q], "price", 10 * q).gameObject);
+		for (int q = 2; q <= 7; q++) {
+			QinItem item = Build.Add<QinItem>(Build.Obj("qinInfo" + q, page4), "typ", q, "unlockLevel", unlock[q], "price", 10 * q);
+			Build.Hidden(Build.Get<GameObject>(item, "showFx"));   // Ini shows it on the next hero to unlock
+			Build.Set(qm, "qinInfo" + q, item.gameObject);
+		}
 		Build.Fill(qm);
 
-		// page 5: the encyclopedia; skills (upgrades 1-13) and monsters (achievements 1-8), monsters shown first
+		// page 5: the encyclopedia; skills (upgrades 1-13, the price inside the upgrade part that goes at the top
+		// level) and monsters (achievements 1-8), monsters shown first, the tabs as ShowMonster leaves them
 		GameObject skillList = Build.Hidden(Build.Obj("skillList", page5)), monsterList = Build.Obj("monsterList", page5);
-		for (int j = 1; j <= 13; j++) Build.Add<JNUpgrade>(Build.Obj("jn" + j, skillList), "id", j, "stepPrice", 100);
+		for (int j = 1; j <= 13; j++) {
+			GameObject jn = Build.Obj("jn" + j, skillList), upInfo = Build.Obj("upInfo", jn);
+			Build.Add<JNUpgrade>(jn, "id", j, "stepPrice", 100, "upInfo", upInfo, "priceL", Build.Child<UILabel>(upInfo, "priceL"));
+		}
 		for (int a = 1; a <= 8; a++) Build.Add<Achv>(Build.Obj("achv" + a, monsterList), "typ", a);
-		Build.Add<Page5Control>(page5, "skillList", skillList, "monsterList", monsterList);
+		Page5Control p5 = Build.Add<Page5Control>(page5, "skillList", skillList, "monsterList", monsterList);
+		Color tab = new Color(152.0f / 256.0f, 95.0f / 256.0f, 9.0f / 256.0f, 1.0f);
+		Build.Get<UILabel>(p5, "monsterL").color = Build.Get<UILabel>(p5, "monsterL_cn").color = tab;
+		Build.Get<UISprite>(p5, "skillBack").color = new Color(0, 0, 0, 1);
 
 		UICamera uiCa = Build.Child<UICamera>(start, "menuCamera");
 		uiCa.enabled = false;
@@ -108,8 +117,7 @@ public static class MenuScene {
 			"uiCa", uiCa, "door1_close", Resources.Load("door1_close"));
 
 		// the start screen: the logo and buttons fade in over the background, which has slid up; it fades out
-		GameObject startUI = Faded<UIPanel>("startUI", start);
-		startUI.GetComponent<TweenAlpha>().to = 0;
+		GameObject startUI = Faded<UIPanel>("startUI", start, 0);
 		GameObject logo = Faded<UISprite>("logo", startUI), otherB = Faded<UISprite>("otherB", startUI);
 		GameObject startB = Faded<UISprite>("startB", startUI);
 		startB.AddComponent<TweenScale>();
