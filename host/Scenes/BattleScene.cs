@@ -259,8 +259,9 @@ public static class BattleScene {
 		return bar;
 	}
 
-	// Tag "monster", layer 8, a half-unit box (it grows with the monster as it walks down), the blood bar, groundT at its feet, effect children (hidden, with
-	// SpriteRenderers) and, for those that shoot from afar, an attackTrigger reaching 3 units below.
+	// Tag "monster", layer 8, a half-unit box (it grows with the monster as it walks down), the blood bar, groundT
+	// at its feet, effect children (hidden, with SpriteRenderers) and, for those that shoot from afar, an
+	// attackTrigger reaching 3 units below.
 	static void Monster<T>(string path, bool ranged, params object[] fields) where T : Component {
 		GameObject m = Build.Prefab(path);
 		m.tag = "monster";

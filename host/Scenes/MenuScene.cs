@@ -106,10 +106,8 @@ public static class MenuScene {
 			Build.Add<JNUpgrade>(jn, "id", j, "stepPrice", 100, "upInfo", upInfo, "priceL", Build.Child<UILabel>(upInfo, "priceL"));
 		}
 		for (int a = 1; a <= 8; a++) Build.Add<Achv>(Build.Obj("achv" + a, monsterList), "typ", a);
-		Page5Control p5 = Build.Add<Page5Control>(page5, "skillList", skillList, "monsterList", monsterList);
-		Color tab = new Color(152.0f / 256.0f, 95.0f / 256.0f, 9.0f / 256.0f, 1.0f);
-		Build.Get<UILabel>(p5, "monsterL").color = Build.Get<UILabel>(p5, "monsterL_cn").color = tab;
-		Build.Get<UISprite>(p5, "skillBack").color = new Color(0, 0, 0, 1);
+		Build.Add<Page5Control>(page5, "skillList", skillList, "monsterList", monsterList);
+		page5.SendMessage("ShowMonster");
 
 		UICamera uiCa = Build.Child<UICamera>(start, "menuCamera");
 		uiCa.enabled = false;
