@@ -79,10 +79,9 @@ public static class Host {
 	// The value typed for a message, as the receiving method's parameter type (int, float or string).
 	static object Convert(GameObject go, string method, string value) {
 		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-			for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (m.Name == method && m.GetParameters().Length == 1)
-						return System.Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
+			foreach (MethodInfo m in Engine.Methods(mb.GetType(), method))
+				if (m.GetParameters().Length == 1)
+					return System.Convert.ChangeType(value, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
 		return value;
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop (not Unity API): the scene, Awake/OnEnable/Start/Update/FixedUpdate/
 // OnDisable, Invoke, coroutines, messages, Instantiate, Destroy, level loading, triggers; and the few hooks the host
-// and the tests use: RegisterScene, NewPrefab, Load, Run, Touch, Key, Errors, Reset.
+// and the tests use: RegisterScene, NewPrefab, Load, Run, Touch, Key, Methods, Errors, Reset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -174,7 +174,7 @@ namespace UnityEngine {
 
 		// Methods by name, any visibility, declared on the type or its bases.
 		static Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
-		internal static MethodInfo[] Methods(Type type, string name) {
+		public static MethodInfo[] Methods(Type type, string name) {
 			MethodInfo[] found;
 			if (!methodCache.TryGetValue((type, name), out found)) {
 				List<MethodInfo> list = new List<MethodInfo>();
