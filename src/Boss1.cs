@@ -226,8 +226,10 @@ public class Boss1 : MonoBehaviour {
 
 	void Skill1End () {
 		isSkill=false;
-		isWalk=true;
-		anim.Play("walk");
+		if(!isAttack){
+			isWalk=true;
+			anim.Play("walk");
+		}
 		// Skill1 runs once per boss; from here the cycle repeats only Skill2.
 		Invoke("Skill2",7f);
 	}
@@ -571,6 +573,7 @@ public class Boss1 : MonoBehaviour {
 			// Die2 runs 0.3 seconds later, so the die animation starts before the object and its
 			// enhanceB instance are destroyed.
 			Invoke("Die2",0.3f);
+			CancelInvoke("Damage");
 			Instantiate(deaths,transform.position,Quaternion.identity);
 			PublicData.AddCurGuaiCount(7);
 			PublicData.AddExp(exp);

@@ -7,8 +7,8 @@ public class BulletDestroyer : MonoBehaviour {
 	
 	}
 	
-	void Hurt(int d){}
-	void JinengHurt(int d){}
+	void Hurt(Vector2 d){}
+	void JinengHurt(Vector2 d){}
 
 	void HurtEffect(int t){}
 }

@@ -90,7 +90,7 @@ public class FireGuai : MonoBehaviour {
 	
 	void OnTriggerEnter2D(Collider2D other) {
 		if (other.gameObject.layer == 8) {
-			if (!isAttack) {
+			if (!isAttack && !isDie) {
 				isAttack = true;	
 			}
 		}

@@ -440,6 +440,7 @@ public class GameControl : MonoBehaviour {
 					Invoke("ShowRate",1f);
 				}
 			}else{
+				GoldManager.AddCrystal(totalCry);
 				if(isShowUnlock){
 					Invoke("ShowRetryB",3f);
 				}else{
@@ -714,7 +715,8 @@ public class GameControl : MonoBehaviour {
 			cryCount = 3;
 		}
 		rateSound.Play();
-		int qrate = PlayerPrefs.GetInt("levelRate"+(PublicData.curLevel-1));
+		int rateLevel = isLevelClear ? 1000 : PublicData.curLevel-1;
+		int qrate = PlayerPrefs.GetInt("levelRate"+rateLevel);
 		switch(cryCount){
 		case 3:
 			rateB.GetComponent<TweenPosition>().Play(true);
@@ -727,7 +729,7 @@ public class GameControl : MonoBehaviour {
 				}else if(qrate==3){
 					cryCount=0;
 				}else{
-					PlayerPrefs.SetInt("levelRate"+(PublicData.curLevel-1),1);
+					PlayerPrefs.SetInt("levelRate"+rateLevel,1);
 				}
 			}
 			break;
@@ -737,13 +739,13 @@ public class GameControl : MonoBehaviour {
 			if(!PublicData.isTutorial){
 				if(qrate==1){
 					cryCount=1;
-					PlayerPrefs.SetInt("levelRate"+(PublicData.curLevel-1),2);
+					PlayerPrefs.SetInt("levelRate"+rateLevel,2);
 				}else if(qrate==2){
 					cryCount=0;
 				}else if(qrate==3){
 					cryCount=0;
 				}else{
-					PlayerPrefs.SetInt("levelRate"+(PublicData.curLevel-1),2);
+					PlayerPrefs.SetInt("levelRate"+rateLevel,2);
 				}
 			}
 			break;
@@ -753,20 +755,20 @@ public class GameControl : MonoBehaviour {
 			if(!PublicData.isTutorial){
 				if(qrate==1){
 					cryCount=2;
-					PlayerPrefs.SetInt("levelRate"+(PublicData.curLevel-1),3);
+					PlayerPrefs.SetInt("levelRate"+rateLevel,3);
 					int numS = PlayerPrefs.GetInt("curSNum");
 					numS++;
 					PlayerPrefs.SetInt("curSNum",numS);
 				}else if(qrate==2){
 					cryCount=1;
-					PlayerPrefs.SetInt("levelRate"+(PublicData.curLevel-1),3);
+					PlayerPrefs.SetInt("levelRate"+rateLevel,3);
 					int numS = PlayerPrefs.GetInt("curSNum");
 					numS++;
 					PlayerPrefs.SetInt("curSNum",numS);
 				}else if(qrate==3){
 					cryCount=0;
 				}else{
-					PlayerPrefs.SetInt("levelRate"+(PublicData.curLevel-1),3);
+					PlayerPrefs.SetInt("levelRate"+rateLevel,3);
 					int numS = PlayerPrefs.GetInt("curSNum");
 					numS++;
 					PlayerPrefs.SetInt("curSNum",numS);

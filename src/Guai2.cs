@@ -531,21 +531,21 @@ public class Guai2 : MonoBehaviour {
 			break;
 		case 2:
 			if(isArmmor){
-				hurtRate = 1f;
+				hurtRate = isShield ? 0.5f : 1f;
 				armmorFx.SetActive(false);
 				isArmmor = false;
 			}
 			break;
 		case 3:
 			if(isSpeedUp){
-				speedUp = 1f;
+				speedUp = isRage ? PublicData.RageEffect : 1f;
 				speedUpFx.SetActive(false);
 				isSpeedUp = false;
 			}
 			break;
 		case 4:
 			if(isRage){
-				speedUp = 1f;
+				speedUp = isSpeedUp ? PublicData.SpeedUpEffect : 1f;
 				attackRate = 1f;
 				rageFx1.SetActive(false);
 				rageFx2.SetActive(false);
@@ -554,7 +554,7 @@ public class Guai2 : MonoBehaviour {
 			break;
 		case 5:
 			if(isShield){
-				hurtRate = 1f;
+				hurtRate = isArmmor ? PublicData.ArmmorEffect : 1f;
 				shieldFx.SetActive(false);
 				isShield = false;
 			}
@@ -579,6 +579,7 @@ public class Guai2 : MonoBehaviour {
 			}
 			anim.Play ("guai2_die");
 			Invoke ("Die2", 0.3f);
+			CancelInvoke ("Damage");
 			Instantiate (deaths, transform.position, Quaternion.identity);
 			PublicData.AddCurGuaiCount (2);
 			PublicData.AddExp (exp);

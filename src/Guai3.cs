@@ -588,7 +588,7 @@ public class Guai3 : MonoBehaviour {
 			break;
 		case 2:{
 			if (isArmmor) {
-				hurtRate = 1;
+				hurtRate = isShield ? 0.5f : 1;
 				armmorFx.SetActive(false);
 				isArmmor = false;
 			}
@@ -597,7 +597,7 @@ public class Guai3 : MonoBehaviour {
 			
 		case 3:{
 			if (isSpeedUp) {
-				speedUp = 1;
+				speedUp = isRage ? PublicData.RageEffect : 1;
 				speedUpFx.SetActive(false);
 				isSpeedUp = false;
 			}
@@ -606,7 +606,7 @@ public class Guai3 : MonoBehaviour {
 			
 		case 4:{
 			if (isRage) {
-				speedUp = 1;
+				speedUp = isSpeedUp ? PublicData.SpeedUpEffect : 1;
 				attackRate = 1;
 				rageFx1.SetActive(false);
 				rageFx2.SetActive(false);
@@ -617,7 +617,7 @@ public class Guai3 : MonoBehaviour {
 			
 		case 5:{
 			if (isShield) {
-				hurtRate = 1;
+				hurtRate = isArmmor ? PublicData.ArmmorEffect : 1;
 				shieldFx.SetActive(false);
 				isShield = false;
 			}
@@ -656,6 +656,7 @@ public class Guai3 : MonoBehaviour {
 			anim.Play ("die");
 
 			Invoke ("Die2", 0.3f);
+			CancelInvoke ("Attack2");
 
 			Instantiate (deaths, transform.position, Quaternion.identity);
 

@@ -250,8 +250,8 @@ public class Guai4 : MonoBehaviour
     /// <summary>
     /// Starts the timed skill sequence. The enemy idles for 1.5 s, then SkillEffect1 plays the
     /// attack animation. SkillEffect2 spawns the effects 0.3 s later, and SkillEnd resumes walking
-    /// 1.8 s after SkillEffect1, 3.3 s after Skill. While it runs, isWalk false stops movement and
-    /// isSkill keeps knockback from forcing a walk.
+    /// (unless attacking) 1.8 s after SkillEffect1, 3.3 s after Skill. While it runs, isWalk false
+    /// stops movement and isSkill keeps knockback from forcing a walk.
     /// </summary>
     void Skill()
     {
@@ -277,8 +277,11 @@ public class Guai4 : MonoBehaviour
     void SkillEnd()
     {
         isSkill = false;
-        isWalk = true;
-        anim.Play("walk");
+        if (!isAttack)
+        {
+            isWalk = true;
+            anim.Play("walk");
+        }
     }
     /// <summary>
     /// Resets attackCD at once and fires the projectile 0.3 s later in Attack2, timed to the
@@ -684,6 +687,7 @@ public class Guai4 : MonoBehaviour
             // Update has already stopped because isDie is set.
             anim.Play("die");
             Invoke("Die2", 0.3f);
+            CancelInvoke("Attack2");
             Instantiate(deaths, transform.position, Quaternion.identity);
             // Reports the kill with 4 and grants the exp worked out in Start.
             PublicData.AddCurGuaiCount(4);

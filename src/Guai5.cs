@@ -234,7 +234,7 @@ public class Guai5 : MonoBehaviour {
 	void Skill(){
 		isSkill=true;
 		// Stops movement for the whole chain: idle at 12s, attack at 13.5s, effects at 13.8s,
-		// walking again at 15.3s.
+		// walking again at 15.3s unless it is attacking.
 		isWalk=false;
 		anim.Play("idle");
 		Invoke("SkillEffect1",1.5f);
@@ -254,8 +254,10 @@ public class Guai5 : MonoBehaviour {
 
 	void SkillEnd(){
 		isSkill=false;
-		isWalk=true;
-		anim.Play("walk");
+		if(!isAttack){
+			isWalk=true;
+			anim.Play("walk");
+		}
 	}
 
 	void Attack(){
@@ -542,6 +544,7 @@ public class Guai5 : MonoBehaviour {
 
 			anim.Play("die");	
 			Invoke("Die2", 0.3f);
+			CancelInvoke("Damage");
 			Instantiate(deaths, this.transform.position, Quaternion.identity);
 			PublicData.AddCurGuaiCount(5);
 			PublicData.AddExp(exp);

@@ -278,8 +278,11 @@ public class Guai6 : MonoBehaviour {
 	void SkillEnd()
 	{
 		isSkill=false;
-		isWalk=true;
-		anim.Play("walk");
+		if(!isAttack)
+		{
+			isWalk=true;
+			anim.Play("walk");
+		}
 	}
 
 
@@ -487,9 +490,9 @@ public class Guai6 : MonoBehaviour {
 					bingFx.SetActive(true);
 					
 					speedRate=1f-0.5f*(0.1f+0.005f*(PublicData.QLevel-1));
-					if(speedRate<0.3f)
+					if(speedRate<0.5f)
 					{
-						speedRate=0.3f;
+						speedRate=0.5f;
 					}
 					
 					isBing=true;
@@ -546,9 +549,9 @@ public class Guai6 : MonoBehaviour {
 					bingFx.SetActive(true);
 					
 					speedRate=1f-(0.1f+0.005f*(PublicData.QLevel-1));
-					if(speedRate<0.5f)
+					if(speedRate<0.3f)
 					{
-						speedRate=0.5f;
+						speedRate=0.3f;
 					}
 					
 					isBing=true;
@@ -625,6 +628,7 @@ public class Guai6 : MonoBehaviour {
 
 			anim.Play("die");
 			Invoke("Die2",0.3f);
+			CancelInvoke("Damage");
 			Instantiate(deaths,transform.position,Quaternion.identity);
 			PublicData.AddCurGuaiCount(6);
 			PublicData.AddExp(exp);

@@ -89,7 +89,7 @@ public class IceGuai : MonoBehaviour {
 	
 	void OnTriggerEnter2D(Collider2D other) {
 		if (other.gameObject.layer == 8) {
-			if (!isAttack) {
+			if (!isAttack && !isDie) {
 				isAttack = true;	
 			}
 		}

@@ -18,8 +18,8 @@ public class Qin : MonoBehaviour {
 	private float restoreRate;
 	private bool isHelp;
 	void Start () {
-		totalBL=GameObject.Find("curBloodL").GetComponent<UILabel>();
-		curBL=GameObject.Find("totalBloodL").GetComponent<UILabel>();
+		totalBL=GameObject.Find("totalBloodL").GetComponent<UILabel>();
+		curBL=GameObject.Find("curBloodL").GetComponent<UILabel>();
 		bloodBarS=GameObject.Find("QinBloodBar").GetComponent<UISprite>();
 		gameControl=GameObject.Find("GameControl");
 		hurtBack=GameObject.Find("hurtBack").GetComponent<UISprite>();
@@ -43,6 +43,7 @@ public class Qin : MonoBehaviour {
 			else{
 				restoreRate=hurtBack.alpha/0.5f;//受伤效果0.5秒内恢复
 				isHurtRestore=true;
+				isHurt=false;
 			}
 		}
 		if(isHurtRestore)//恢复受伤效果

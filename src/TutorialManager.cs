@@ -288,7 +288,13 @@ public class TutorialManager : MonoBehaviour {
 			case 1:
 			endHand.SetActive(true);
 			endHand.transform.position=handT1.position;
-				hintL.text="根据你本关的表现会有评价，评级越高可以得到的钻石越多！";
+				if(Application.systemLanguage==SystemLanguage.Chinese)
+				{
+					hintL.text="根据你本关的表现会有评价，评级越高可以得到的钻石越多！";
+				}
+				else{
+					hintL.text="You Are Rated on This Level: the Higher the Rating, the More Diamonds You Get!";
+				}
 				hintLTw.Play(true);
 				break;
 			case 2:

@@ -178,6 +178,16 @@ public class BattleTests {
 		Touch(p.x, -1.1f, TouchPhase.Moved);
 		Assert.True(dragged == null);
 		Assert.Equal(before + 1, shots());
+
+		// a bullet destroyer on the monsters' layer takes a bullet's hit without an error
+		GameObject wall = new GameObject("wall");
+		wall.layer = 8;
+		wall.AddComponent<Collider2D>();
+		wall.AddComponent<BulletDestroyer>();
+		int errors = Engine.Errors;
+		GameObject bullet = Spawn("jinengQ", 0, -0.3f);
+		Assert.True(Until(() => bullet == null, 1));
+		Assert.Equal(errors, Engine.Errors);
 	}
 
 	static readonly Dictionary<int, string> Two = new Dictionary<int, string> {
@@ -281,6 +291,15 @@ public class BattleTests {
 		Assert.Equal(exp + 10, PublicData.totalExp);
 		TestHost.Wait(0.4f);
 		Assert.True(g2 == null);
+
+		// a monster whose skill comes while it attacks the hero stays there after it
+		Battle(1, bLevel: 100000);
+		GameObject g = Spawn("Guai4", -2, 1.8f), boss = Spawn("Boss1", 1.5f, -0.5f);
+		TestHost.Wait(5);
+		float gy = g.transform.position.y, by = boss.transform.position.y;
+		TestHost.Wait(15);
+		Assert.InRange(g.transform.position.y, gy - 0.1f, gy + 0.1f);
+		Assert.InRange(boss.transform.position.y, by - 0.1f, by + 0.1f);
 	}
 
 	[Fact]
@@ -288,21 +307,21 @@ public class BattleTests {
 		Battle(1);
 		Hero().SendMessage("Hurt", 150);
 		Frame();
-		Assert.Equal("50", TestHost.Label("totalBloodL"));
-		Assert.Equal("200", TestHost.Label("curBloodL"));
+		Assert.Equal("50", TestHost.Label("curBloodL"));
+		Assert.Equal("200", TestHost.Label("totalBloodL"));
 		Assert.Equal(0.25f, Get<UISprite>("QinBloodBar").fillAmount);
 		Assert.Equal(0.75f, Get<UISprite>("hurtBack").alpha, 3);
 		Assert.True(Active("GameControl/dzFx"));
 		Assert.True(DaZhaoControl.isDaZhao);
 		Hero().SendMessage("Hurt", 100);
-		Assert.Equal("50", TestHost.Label("totalBloodL"));
+		Assert.Equal("50", TestHost.Label("curBloodL"));
 		Assert.True(Until(() => Clone("Fx_DaZhao") != null, 3));
 		Assert.False(DaZhaoControl.isDaZhao);
 		TestHost.Wait(1.5f);
-		Assert.InRange(Get<UISprite>("hurtBack").alpha, 0, 0.05f);
+		Assert.Equal(0, Get<UISprite>("hurtBack").alpha, 3);
 		Hero().SendMessage("Hurt", 100);
 		Frame();
-		Assert.Equal("0", TestHost.Label("totalBloodL"));
+		Assert.Equal("0", TestHost.Label("curBloodL"));
 		Assert.True(Active("GameControl/rebornM"));
 		Assert.Equal(0, Time.timeScale);
 
@@ -378,7 +397,8 @@ public class BattleTests {
 
 	[Fact]
 	public void Job10_FailRebornPauseAndTheWaysBackLoadTheRightScene() {
-		Battle(1);
+		Battle(1, menu: () => PlayerPrefs.SetInt("exp", PublicData.LvExp(2) - 1));
+		int crystals = PlayerPrefs.GetInt("crystal");
 		TestHost.Send("GameControl", "Pause");
 		Assert.True(Active("GameControl/pauseM"));
 		Assert.Equal(0, Time.timeScale);
@@ -395,7 +415,7 @@ public class BattleTests {
 		TestHost.Send("GameControl", "Reborn");
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Active("GameControl/rebornM"));
-		Assert.Equal("200", TestHost.Label("totalBloodL"));
+		Assert.Equal("200", TestHost.Label("curBloodL"));
 		TestHost.Wait(1);
 		Hero().SendMessage("Hurt", 1000);
 		TestHost.Send("GameControl", "Fail");
@@ -404,7 +424,9 @@ public class BattleTests {
 		Assert.Equal(gold + "(50%)", TestHost.Label("GameControl/goldInfo/tgoldL"));
 		Assert.Equal(gold / 2, PlayerPrefs.GetInt("gold"));
 		Assert.True(Until(() => Shown("GameControl/failM/retryB"), 6));
-		Assert.Equal(5, PlayerPrefs.GetInt("exp"));
+		Assert.Equal(PublicData.LvExp(2) + 4, PlayerPrefs.GetInt("exp"));
+		Assert.Equal("+1", TestHost.Label("GameControl/cryInfo2/countL"));
+		Assert.Equal(crystals + 1, PlayerPrefs.GetInt("crystal"));
 		TestHost.Send("GameControl", "Retry");
 		TestHost.Wait(1.6f);
 		Assert.NotNull(GameObject.Find("MenuControl"));
@@ -456,6 +478,7 @@ public class BattleTests {
 		Assert.Equal(2, TutorialManager.skillCount);
 
 		Assert.True(Until(() => { if (GameControl.gTime > 89) KillAll(); return Active("TutorialManager/endHand"); }, 120));
+		Assert.StartsWith("You Are Rated", TestHost.Label("TutorialManager/hintL"));
 		Assert.Equal(1, PlayerPrefs.GetInt("isTutorial"));
 		TestHost.Send("TutorialManager", "EndHit");
 		Assert.Equal(0, PlayerPrefs.GetInt("isTutorial"));
