@@ -89,6 +89,7 @@ public class Achv : MonoBehaviour {
 			if (curCount > nextCount - 1) {
 				curAchvLevel ++;
 				SetCurAchvLevel(typ, curAchvLevel);
+				nextCount = PublicData.GetNextAchvCount (typ, curAchvLevel);
 			}
 		}
 	}

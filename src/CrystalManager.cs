@@ -942,96 +942,96 @@ public class CrystalManager : MonoBehaviour {
 	//装备晶石
 	void EquipC1L1(){
 		EquipCrystal(1,1);
-		PlayerPrefs.SetInt("curCryTyp",1);
-		PlayerPrefs.SetInt("curCryLevel",1);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC1L2(){
 		EquipCrystal(1,2);
-		PlayerPrefs.SetInt("curCryTyp",1);
-		PlayerPrefs.SetInt("curCryLevel",2);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC1L3(){
 		EquipCrystal(1,3);
-		PlayerPrefs.SetInt("curCryTyp",1);
-		PlayerPrefs.SetInt("curCryLevel",3);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC1L4(){
 		EquipCrystal(1,4);
-		PlayerPrefs.SetInt("curCryTyp",1);
-		PlayerPrefs.SetInt("curCryLevel",4);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC2L1(){
 		EquipCrystal(2,1);
-		PlayerPrefs.SetInt("curCryTyp",2);
-		PlayerPrefs.SetInt("curCryLevel",1);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC2L2(){
 		EquipCrystal(2,2);
-		PlayerPrefs.SetInt("curCryTyp",2);
-		PlayerPrefs.SetInt("curCryLevel",2);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC2L3(){
 		EquipCrystal(2,3);
-		PlayerPrefs.SetInt("curCryTyp",2);
-		PlayerPrefs.SetInt("curCryLevel",3);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC2L4(){
 		EquipCrystal(2,4);
-		PlayerPrefs.SetInt("curCryTyp",2);
-		PlayerPrefs.SetInt("curCryLevel",4);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC3L1(){
 		EquipCrystal(3,1);
-		PlayerPrefs.SetInt("curCryTyp",3);
-		PlayerPrefs.SetInt("curCryLevel",1);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC3L2(){
 		EquipCrystal(3,2);
-		PlayerPrefs.SetInt("curCryTyp",3);
-		PlayerPrefs.SetInt("curCryLevel",2);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC3L3(){
 		EquipCrystal(3,3);
-		PlayerPrefs.SetInt("curCryTyp",3);
-		PlayerPrefs.SetInt("curCryLevel",3);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}
 	}
 	void EquipC3L4(){
 		EquipCrystal(3,4);
-		PlayerPrefs.SetInt("curCryTyp",3);
-		PlayerPrefs.SetInt("curCryLevel",4);
+		PlayerPrefs.SetInt("curCryTyp",PublicData.EquipCrystalTyp);
+		PlayerPrefs.SetInt("curCryLevel",PublicData.EquipCrystalLevel);
 		if(PublicData.isTutorial2){
 			menuTutorial.SendMessage("CloseHint4");
 		}

@@ -40,7 +40,9 @@ public class Page3Control : MonoBehaviour {
 		go1.transform.localPosition = new Vector3(0,0,0);
 		go1.SendMessage("SetPage",curPage);
 		go1.SendMessage("Ini");
+		NGUITools.SetActive(downB,true);
 		if(curPage > 1){
+			NGUITools.SetActive(upB,true);
 			GameObject go0 = (GameObject)Instantiate(levelButtons,new Vector3(0,0,0),Quaternion.identity);
 			go0.transform.parent = LPages.transform;
 			go0.transform.localScale = new Vector3(0.9f,0.9f,1f);

@@ -135,7 +135,7 @@ public class ShareAndroid {
 		AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		
-		currentActivity.Call("Video");
+		currentActivity.Call("ShowStoreWarn");
 		
 	}
 

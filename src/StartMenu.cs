@@ -76,7 +76,7 @@ public class StartMenu : MonoBehaviour {
 		
 		//登陆天数
 		int loginCount = PlayerPrefs.GetInt ("loginCount");
-		if (isIni) {
+		if (!isIni) {
 			loginCount += 1;
 			PlayerPrefs.SetInt ("loginCount", loginCount);
 		}

@@ -161,6 +161,7 @@ public class MenuTests : IDisposable {
 		Send("MenuControl/cryManager", "EquipC1L3");
 		Assert.Equal("Not enough gems!", Label("HintL"));
 		Assert.Equal(0, PublicData.EquipCrystalTyp);
+		Assert.Equal(0, Pref("curCryTyp"));
 		Send("MenuControl/cryManager", "EquipC2L1");
 		Assert.True(Shown("MenuControl/page1"));
 		Assert.False(Shown("MenuControl/page2"));
@@ -171,6 +172,7 @@ public class MenuTests : IDisposable {
 		Send("MenuControl/cryManager", "EquipC3L1");
 		Assert.Equal("Gem Already Equipped", Label("HintL"));
 		Assert.Equal(5, Pref("C3L1"));
+		Assert.Equal(2, Pref("curCryTyp"));
 		Send("MenuControl/cryManager", "PutBack");
 		Assert.Equal("200", Label("MenuControl/page1/healthL"));
 		Assert.False(Shown("MenuControl/page1/equipCrystal"));
@@ -261,6 +263,16 @@ public class MenuTests : IDisposable {
 		Send("MenuControl/page3", "BackToIni");
 		Wait(0.5f);
 		Assert.Equal(0f, Obj("MenuControl/page3/LPages").transform.localPosition.y);
+
+		// level 21, on the second page: up to the first, where the up button goes, and back, where it is again
+		PlayerPrefs.SetInt("curLevel", 21);
+		Send("MenuControl", "OpenMenu3");
+		Send("MenuControl/page3", "MoveUp");
+		Wait(0.5f);
+		Assert.False(Shown("MenuControl/page3/upB"));
+		Send("MenuControl/page3", "BackToIni");
+		Wait(0.5f);
+		Assert.True(Shown("MenuControl/page3/upB"));
 	}
 
 	[Fact]
@@ -429,5 +441,6 @@ public class MenuTests : IDisposable {
 		Assert.Contains("[activity] SpendDMPoints 15", TestHost.Output(() => Send("MenuControl/page4/qinInfo2", "Buy")));
 		Assert.Equal(15, Pref("dmconsumed"));
 		Assert.Equal(0, Pref("crystal"));
+		Assert.Contains("[activity] ShowStoreWarn", TestHost.Output(ShareAndroid.ShowStoreWarn));
 	}
 }
