@@ -1,5 +1,5 @@
-// The battles ("Game", "TutorialLevel"): one test per job of the battle issue, played through the menu's start
-// button, touches on the balls and the messages the game's own objects send; then rules the battle rests on.
+// The battles ("Game", "TutorialLevel"), played through the menu's start button, touches on the balls
+// and the messages the game's own objects send; then rules the battle rests on.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -82,10 +82,10 @@ public class BattleTests {
 		Touch(x, -1f, TouchPhase.Moved);
 	}
 
-	// ---- the jobs ----
+	// ---- playing a battle ----
 
 	[Fact]
-	public void Job1_LevelStartLoadsTheHeroShowsItsHintsAndFillsTheProgressBar() {
+	public void LevelStartLoadsTheHeroShowsItsHintsAndFillsTheProgressBar() {
 		Battle(1, qin: 2, bLevel: 1000);
 		GameObject hero = GameObject.Find("Qin2(Clone)");
 		Assert.Equal(new Vector3(0, -2.7f, 0), hero.transform.position);
@@ -116,7 +116,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job2_TheHerosEmittersSendBallsAcrossThatVanishAfterTenUnits() {
+	public void TheHerosEmittersSendBallsAcrossThatVanishAfterTenUnits() {
 		Battle(1, qin: 2, bLevel: 1000);
 		TestHost.Wait(2);
 		GameObject left = Tagged("elemental").First(b => b.transform.position.x < -2);
@@ -134,7 +134,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job3_ATouchedBallIsShotByReleaseHoldOrDragAndItsBulletHurtsTheMonster() {
+	public void ATouchedBallIsShotByReleaseHoldOrDragAndItsBulletHurtsTheMonster() {
 		Battle(1, bLevel: 1000);
 		Assert.True(Until(() => Tagged("monster").Length > 0, 3));
 		GameObject m = Tagged("monster")[0];
@@ -198,7 +198,7 @@ public class BattleTests {
 	static readonly int[] Count = { 3, 11, 23 };
 
 	[Fact]
-	public void Job4_ADraggedBallTakesInTheBallsItMeetsAndCastsTheirSpell() {
+	public void ADraggedBallTakesInTheBallsItMeetsAndCastsTheirSpell() {
 		Battle(1, bLevel: 1000);
 		List<GameObject> col = null;
 		Assert.True(Until(() => (col = Column(2)) != null, 20));
@@ -221,7 +221,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job5_WavesComeByLevel() {
+	public void WavesComeByLevel() {
 		Battle(1, bLevel: 1000);
 		Assert.True(Until(() => Tagged("monster").Length > 0, 2));
 		Assert.Equal("Guai2(Clone)", Tagged("monster")[0].name);
@@ -248,7 +248,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job6_MonstersWalkDownAttackTakeBuffsAndDieOnce() {
+	public void MonstersWalkDownAttackTakeBuffsAndDieOnce() {
 		Battle(1, bLevel: 10);
 		GameObject g4 = Spawn("Guai4", 2.5f, 5.6f), g2 = Spawn("Guai2", -1.5f, 5.6f), g3 = Spawn("Guai3", 1.5f, 5.6f);
 		TestHost.Wait(3);
@@ -303,7 +303,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job7_HeroHitsLowerItsHealthCallTheUltimateAndEndInRebornOrFail() {
+	public void HeroHitsLowerItsHealthCallTheUltimateAndEndInRebornOrFail() {
 		Battle(1);
 		Hero().SendMessage("Hurt", 150);
 		Frame();
@@ -338,7 +338,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job8_DropsFlyToGoldRecWhichCountsGoldAndCrystals() {
+	public void DropsFlyToGoldRecWhichCountsGoldAndCrystals() {
 		Battle(1, bLevel: 1000);
 		GameObject g4 = Spawn("Guai4", 1.5f, 3);
 		Frame();
@@ -354,7 +354,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job9_VictorySavesTheBattleRatesItAndOpensTheNextLevel() {
+	public void VictorySavesTheBattleRatesItAndOpensTheNextLevel() {
 		Battle(1, menu: () => PlayerPrefs.SetInt("exp", PublicData.LvExp(10) - 5));
 		GameObject.Find("GameControl").GetComponent<GameControl>().gameTime = 6;
 		Assert.True(Until(() => { KillAll(); return Active("GameControl/victoryM"); }, 20));
@@ -396,7 +396,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job10_FailRebornPauseAndTheWaysBackLoadTheRightScene() {
+	public void FailRebornPauseAndTheWaysBackLoadTheRightScene() {
 		Battle(1, menu: () => PlayerPrefs.SetInt("exp", PublicData.LvExp(2) - 1));
 		int crystals = PlayerPrefs.GetInt("crystal");
 		TestHost.Send("GameControl", "Pause");
@@ -449,7 +449,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void Job11_TheBattleTutorialTeachesTapAndSwipeThenEnds() {
+	public void TheBattleTutorialTeachesTapAndSwipeThenEnds() {
 		TestHost.Start();
 		TestHost.Send("MenuControl", "StartGame");
 		TestHost.Wait(1.6f);
@@ -515,7 +515,7 @@ public class BattleTests {
 		Battle(1, qin: 3);
 		PublicData.QLevel = 3;
 		PublicData.ELevel = 4;
-		GameObject m = Spawn("Guai2", 3, 0);
+		Spawn("Guai2", 3, 0);
 		Spawn("jinengE", 3, -1.5f);
 		Assert.True(Until(() => Clone("hurtLabelNormal") != null, 1));
 		Assert.Equal("79", Clone("hurtLabelNormal").GetComponent<tk2dTextMesh>().text);
@@ -533,8 +533,7 @@ public class BattleTests {
 		m.SendMessage("JinengHurt", new Vector2(20, 777));
 		Frame();
 		Assert.Single(Engine.SceneObjects(), g => g.name == "hurtLabelNormal(Clone)");
-		float bar = m.transform.FindChild("BloodBar/bloodBar").localScale.x;
-		Assert.Equal(40 / 60f, bar, 3);
+		Assert.Equal(40 / 60f, m.transform.FindChild("BloodBar/bloodBar").localScale.x, 3);
 		m.SendMessage("JinengHurt", new Vector2(20, 778));
 		Frame();
 		Assert.Equal(20 / 60f, m.transform.FindChild("BloodBar/bloodBar").localScale.x, 3);

@@ -1,4 +1,4 @@
-// The menu's jobs, played as a player would: messages to the scene's objects, frames, then labels and the save.
+// The menu, played as a player would: messages to the scene's objects, frames, then labels and the save.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// The rules the jobs rest on: PublicData's curves, stats and counters, and GoldManager's wallet.
+// The rules the game rests on: PublicData's curves, stats and counters, and GoldManager's wallet.
 using System;
 using UnityEngine;
 using Xunit;
