@@ -381,12 +381,12 @@ public class Boss1 : MonoBehaviour {
 		case 2:
 			// Moves the boss up by 0.2*(0.1+WLevel*levelWEffect), capped at 0.4. Unless a skill is
 			// running, it also cancels attacking and resumes walking.
-			float target=0.2f*(0.1f+PublicData.WLevel*PublicData.levelWEffect);
-			if(target>0.4f){
-				target=0.4f;
+			float juli=0.2f*(0.1f+PublicData.WLevel*PublicData.levelWEffect);
+			if(juli>0.4f){
+				juli=0.4f;
 			}
-			transform.Translate(0,target,0);
-			curScale-=baseScale*(target/speed)*scaleRate;
+			transform.Translate(0,juli,0);
+			curScale-=baseScale*(juli/speed)*scaleRate;
 			spR.sortingOrder=1+(int)((-1*groundT.position.y+6)*10);
 			if(!isSkill){
 				isWalk=true;
@@ -464,12 +464,12 @@ public class Boss1 : MonoBehaviour {
 				}
 				break;
 			case 2:
-				float target=0.2f*(0.1f+PublicData.WLevel*PublicData.levelWEffect);
-				if(target>0.4f){
-					target=0.4f;
+				float juli=0.2f*(0.1f+PublicData.WLevel*PublicData.levelWEffect);
+				if(juli>0.4f){
+					juli=0.4f;
 				}
-				transform.Translate(0,target,0);
-				curScale-=baseScale*(target/speed)*scaleRate;
+				transform.Translate(0,juli,0);
+				curScale-=baseScale*(juli/speed)*scaleRate;
 				spR.sortingOrder=1+(int)((-1*groundT.position.y+6)*10);
 				if(!isSkill){
 					isWalk=true;
@@ -558,15 +558,15 @@ public class Boss1 : MonoBehaviour {
 			// The first camera projects the boss position to the screen, then a 50-unit ray from
 			// the third camera through that point looks for layer 14. Gold and crystals spawn only
 			// at such a hit point.
-			Vector3 pp=Camera.allCameras[0].WorldToScreenPoint(transform.position);
-			Vector3 ppp;
-			Ray ray = Camera.allCameras[2].ScreenPointToRay(pp);
+			Vector3 screenPos=Camera.allCameras[0].WorldToScreenPoint(transform.position);
+			Vector3 hitPoint;
+			Ray ray = Camera.allCameras[2].ScreenPointToRay(screenPos);
 			RaycastHit hit;
 			if (Physics.Raycast(ray, out hit,50)){ //射线检测，50是长度 
 				if(hit.collider.gameObject.layer==14){
-					ppp=hit.point;
-					Instantiate(golds,ppp,Quaternion.identity);
-					AddCry(ppp);
+					hitPoint=hit.point;
+					Instantiate(golds,hitPoint,Quaternion.identity);
+					AddCry(hitPoint);
 				}
 			} 
 			anim.Play("die");

@@ -566,15 +566,15 @@ public class Guai2 : MonoBehaviour {
 		if (!isDie) {
 			isDie = true;
 			isAttack = false;
-			Vector3 pp = Camera.allCameras[0].WorldToScreenPoint(transform.position);
-			Vector3 move;
-			Ray ray = Camera.allCameras[2].ScreenPointToRay(pp);
+			Vector3 screenPos = Camera.allCameras[0].WorldToScreenPoint(transform.position);
+			Vector3 hitPoint;
+			Ray ray = Camera.allCameras[2].ScreenPointToRay(screenPos);
 			RaycastHit hit;
 			if (Physics.Raycast(ray, out hit, 50f) && hit.collider.gameObject.layer == 14){
-				move = hit.point;
-				Instantiate(Resources.Load("gold"), move, Quaternion.identity);
+				hitPoint = hit.point;
+				Instantiate(Resources.Load("gold"), hitPoint, Quaternion.identity);
 				if(isCrystal){
-					Instantiate(Resources.Load("C" + Random.Range(1, 4) + "L1"), move, Quaternion.identity);
+					Instantiate(Resources.Load("C" + Random.Range(1, 4) + "L1"), hitPoint, Quaternion.identity);
 				}
 			}
 			anim.Play ("guai2_die");

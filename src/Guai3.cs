@@ -170,8 +170,8 @@ public class Guai3 : MonoBehaviour {
 				if (healCD > 0) {
 					healCD -= Time.deltaTime;
 				}else {
-					float z = health / iniHealth;
-					BloodBar.SendMessage ("SetBlood2", z);
+					float rate = health / iniHealth;
+					BloodBar.SendMessage ("SetBlood2", rate);
 					
 					healCD = 1f;
 				}
@@ -632,13 +632,13 @@ public class Guai3 : MonoBehaviour {
 			isDie = true;
 			isAttack = false;
 
-			Vector3 npc = Camera.allCameras[0].WorldToScreenPoint(transform.position);
+			Vector3 screenPos = Camera.allCameras[0].WorldToScreenPoint(transform.position);
 
 			Vector3 hit;
 			Ray ray;
 			RaycastHit hitInfo;
 
-			ray = Camera.allCameras[2].ScreenPointToRay(npc);
+			ray = Camera.allCameras[2].ScreenPointToRay(screenPos);
 			if(Physics.Raycast(ray, out hitInfo, 50f))          
 			{
 				if(hitInfo.collider.gameObject. layer == 14) {

@@ -670,17 +670,17 @@ public class Guai4 : MonoBehaviour
 			// Projects the position to screen space through the first camera, then casts a ray of
 			// up to 50 units from the third camera. Gold and crystals drop at the hit point only
 			// if the hit object is on layer 14.
-			Vector3 po = Camera.allCameras [0].WorldToScreenPoint (this.transform.position);
-			Vector3 po6;
-			Ray ray = Camera.allCameras [2].ScreenPointToRay (po);
+			Vector3 screenPos = Camera.allCameras [0].WorldToScreenPoint (this.transform.position);
+			Vector3 hitPoint;
+			Ray ray = Camera.allCameras [2].ScreenPointToRay (screenPos);
 			RaycastHit hit;
             if (Physics.Raycast(ray, out hit,50f))
             {
                 if (hit.collider.gameObject.layer == 14)
                 {
-                    po6 = hit.point;
-                    Instantiate(golds, po6, Quaternion.identity);
-                    AddCry(po6);
+                    hitPoint = hit.point;
+                    Instantiate(golds, hitPoint, Quaternion.identity);
+                    AddCry(hitPoint);
                 }
             }
             // Die2 runs 0.3 s later, giving the die animation time before the object is destroyed;

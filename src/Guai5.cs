@@ -530,8 +530,8 @@ public class Guai5 : MonoBehaviour {
 			isAttack=false;
 			// Maps the world position to screen space through the first camera, then casts from
 			// the third camera. Loot drops only when the first hit within 50 units is on layer 14.
-			Vector3 heOut=Camera.allCameras[0].WorldToScreenPoint(this.transform.position);
-			Ray rayCoin=Camera.allCameras[2].ScreenPointToRay(heOut);
+			Vector3 screenPos=Camera.allCameras[0].WorldToScreenPoint(this.transform.position);
+			Ray rayCoin=Camera.allCameras[2].ScreenPointToRay(screenPos);
 			RaycastHit hitCoin;
 			Vector3 hitPoint=new Vector3();
 			if(Physics.Raycast(rayCoin, out hitCoin, 50f)){

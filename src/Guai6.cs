@@ -131,8 +131,8 @@ public class Guai6 : MonoBehaviour {
 				healCD-=Time.deltaTime;
 			}else
 			{
-				float tt=health/(float)iniHealth;
-				BloodBar.SendMessage("SetBlood2",tt);
+				float blood=health/(float)iniHealth;
+				BloodBar.SendMessage("SetBlood2",blood);
 				healCD=1f;
 			}
 
@@ -310,8 +310,8 @@ public class Guai6 : MonoBehaviour {
 		nn.SendMessage("SetNum",hurtNum);
 		
 		health-=hurtNum;
-		float tt=health/(float)iniHealth;
-		BloodBar.SendMessage("SetBlood",tt);
+		float blood=health/(float)iniHealth;
+		BloodBar.SendMessage("SetBlood",blood);
 		
 		if(health<1f)
 		{
@@ -327,8 +327,8 @@ public class Guai6 : MonoBehaviour {
 			nn.SendMessage("SetNum",(int)j.x);
 			
 			health-=(int)j.x;
-			float tt=health/(float)iniHealth;
-			BloodBar.SendMessage("SetBlood",tt);
+			float blood=health/(float)iniHealth;
+			BloodBar.SendMessage("SetBlood",blood);
 			
 			if(health<1f)
 			{
@@ -347,8 +347,8 @@ public class Guai6 : MonoBehaviour {
 			nn.SendMessage("SetNum",(int)j.x);
 			
 			health-=(int)j.x;
-			float tt=health/(float)iniHealth;
-			BloodBar.SendMessage("SetBlood",tt);
+			float blood=health/(float)iniHealth;
+			BloodBar.SendMessage("SetBlood",blood);
 			
 			if(health<1f)
 			{
@@ -370,8 +370,8 @@ public class Guai6 : MonoBehaviour {
 		nn.SendMessage("SetNum",d);
 		
 		health-=d;
-		float tt=health/(float)iniHealth;
-		BloodBar.SendMessage("SetBlood",tt);
+		float blood=health/(float)iniHealth;
+		BloodBar.SendMessage("SetBlood",blood);
 		
 		if(health<1f)
 		{
@@ -409,14 +409,14 @@ public class Guai6 : MonoBehaviour {
 			}
 			break;
 		case 2:
-			float temp=0.4f*(0.1f+PublicData.WLevel*PublicData.levelWEffect);
-			if(temp>0.8f)
+			float juli=0.4f*(0.1f+PublicData.WLevel*PublicData.levelWEffect);
+			if(juli>0.8f)
 			{
-				temp=0.8f;
+				juli=0.8f;
 			}
 			
-			transform.Translate(0,temp,0);
-			curScale-=baseScale*(temp/speed)*scaleRate;
+			transform.Translate(0,juli,0);
+			curScale-=baseScale*(juli/speed)*scaleRate;
 			
 			spR.sortingOrder=1+(int)((-1*groundT.position.y+6f)*10);
 			
@@ -508,14 +508,14 @@ public class Guai6 : MonoBehaviour {
 				}
 				break;
 			case 2:
-				float temp=0.4f*(0.1f+PublicData.WLevel*PublicData.levelWEffect);
-				if(temp>0.8f)
+				float juli=0.4f*(0.1f+PublicData.WLevel*PublicData.levelWEffect);
+				if(juli>0.8f)
 				{
-					temp=0.8f;
+					juli=0.8f;
 				}
 				
-				transform.Translate(0,temp,0);
-				curScale-=baseScale*(temp/speed)*scaleRate;
+				transform.Translate(0,juli,0);
+				curScale-=baseScale*(juli/speed)*scaleRate;
 				
 				spR.sortingOrder=1+(int)((-1*groundT.position.y+6f)*10);
 				
@@ -612,17 +612,17 @@ public class Guai6 : MonoBehaviour {
 		{
 			isDie=true;
 			isAttack=false;
-			Vector3 temp1=Camera.allCameras[0].WorldToScreenPoint(transform.position);
-			Vector3 temp2;
-			Ray ray=Camera.allCameras[2].ScreenPointToRay(temp1);
+			Vector3 screenPos=Camera.allCameras[0].WorldToScreenPoint(transform.position);
+			Vector3 hitPoint;
+			Ray ray=Camera.allCameras[2].ScreenPointToRay(screenPos);
 			RaycastHit hit;
 			if(Physics.Raycast(ray, out hit, 50f))
 			{
 				if(hit.collider.gameObject.layer==14)
 				{
-					temp2=hit.point;
-					Instantiate(golds,temp2,Quaternion.identity);
-					AddCry(temp2);
+					hitPoint=hit.point;
+					Instantiate(golds,hitPoint,Quaternion.identity);
+					AddCry(hitPoint);
 				}
 			}
 

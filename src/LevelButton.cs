@@ -76,11 +76,11 @@ public class LevelButton : MonoBehaviour {
 			if(level%2 == 0){
 				NGUITools.SetActive(bonus, true);
 				
-				int lu = level/2;
-				int ul = lu%3;
-				if(ul == 0) ul = 3;
+				int bonusNum = level/2;
+				int cryTyp = bonusNum%3;
+				if(cryTyp == 0) cryTyp = 3;
 				
-				switch(ul){
+				switch(cryTyp){
 					case 1:
 						curCryTyp = 1;
 						curCryLevel = 1;

@@ -736,7 +736,7 @@ public class PublicData : MonoBehaviour {
 	/// </summary>
 	public static int GetCurAchvBonus(int typ , int caLevel){
 
-		int nextC =0;
+		int bonus =0;
 		switch(typ){
 			
 		case 1:
@@ -745,13 +745,13 @@ public class PublicData : MonoBehaviour {
 			switch(caLevel){
 				
 			case 1:
-				nextC=2;
+				bonus=2;
 				break;
 			case 2:
-				nextC=5;
+				bonus=5;
 				break;
 			case 3:
-				nextC=10;
+				bonus=10;
 				break;
 				
 			}
@@ -763,13 +763,13 @@ public class PublicData : MonoBehaviour {
 			switch(caLevel){
 				
 			case 1:
-				nextC=2;
+				bonus=2;
 				break;
 			case 2:
-				nextC=5;
+				bonus=5;
 				break;
 			case 3:
-				nextC=10;
+				bonus=10;
 				break;
 				
 			}
@@ -781,13 +781,13 @@ public class PublicData : MonoBehaviour {
 			switch(caLevel){
 				
 			case 1:
-				nextC=2;
+				bonus=2;
 				break;
 			case 2:
-				nextC=5;
+				bonus=5;
 				break;
 			case 3:
-				nextC=10;
+				bonus=10;
 				break;
 				
 			}
@@ -799,13 +799,13 @@ public class PublicData : MonoBehaviour {
 			switch(caLevel){
 				
 			case 1:
-				nextC=5;
+				bonus=5;
 				break;
 			case 2:
-				nextC=10;
+				bonus=10;
 				break;
 			case 3:
-				nextC=15;
+				bonus=15;
 				break;
 				
 			}
@@ -815,13 +815,13 @@ public class PublicData : MonoBehaviour {
 			switch(caLevel){
 				
 			case 1:
-				nextC=5;
+				bonus=5;
 				break;
 			case 2:
-				nextC=10;
+				bonus=10;
 				break;
 			case 3:
-				nextC=15;
+				bonus=15;
 				break;
 				
 			}
@@ -831,13 +831,13 @@ public class PublicData : MonoBehaviour {
 			switch(caLevel){
 				
 			case 1:
-				nextC=5;
+				bonus=5;
 				break;
 			case 2:
-				nextC=10;
+				bonus=10;
 				break;
 			case 3:
-				nextC=15;
+				bonus=15;
 				break;
 				
 			}
@@ -847,13 +847,13 @@ public class PublicData : MonoBehaviour {
 			switch(caLevel){
 				
 			case 1:
-				nextC=10;
+				bonus=10;
 				break;
 			case 2:
-				nextC=15;
+				bonus=15;
 				break;
 			case 3:
-				nextC=20;
+				bonus=20;
 				break;
 				
 			}
@@ -863,13 +863,13 @@ public class PublicData : MonoBehaviour {
 			switch(caLevel){
 				
 			case 1:
-				nextC=30;
+				bonus=30;
 				break;
 			case 2:
-				nextC=80;
+				bonus=80;
 				break;
 			case 3:
-				nextC=150;
+				bonus=150;
 				break;
 				
 			}
@@ -878,7 +878,7 @@ public class PublicData : MonoBehaviour {
 		}
 		
 		
-		return nextC;
+		return bonus;
 
 
 

@@ -177,13 +177,13 @@ public class StartMenu : MonoBehaviour {
 	}
 
 	private void IniMusic(){
-		bool fistPlay;
+		bool isMusicOn;
 		if(PlayerPrefs.GetInt("music") ==1){
-			fistPlay = true;
+			isMusicOn = true;
 		}else{
-			fistPlay = false;
+			isMusicOn = false;
 		}
-		if (fistPlay) {			
+		if (isMusicOn) {			
 			PlayerPrefs.SetInt("music", 1);
 			MusicOn();
 			
