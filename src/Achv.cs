@@ -254,10 +254,8 @@ public class Achv : MonoBehaviour {
 		dot5S.alpha = 0f;
 
 		gHint.transform.position = gameObject.transform.position;
-		int t = 2;
-		gHint.SendMessage("SetTyp", t);
-		t = curAward;
-		gHint.SendMessage("SetNum", t);
+		gHint.SendMessage("SetTyp", 2);
+		gHint.SendMessage("SetNum", curAward);
 		gHint.SendMessage("StartHint");
 
 		GoldManager.AddCrystal (curAward);

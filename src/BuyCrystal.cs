@@ -34,8 +34,7 @@ public class BuyCrystal : MonoBehaviour {
 				
 				Vector2 cr = new Vector2(1f, 1f);
 				cryHint.SendMessage("SetTyp", cr);
-				int t = 10;
-				cryHint.SendMessage("SetNum", t);
+				cryHint.SendMessage("SetNum", 10);
 				cryHint.SendMessage("StartHint");
 
 				break;
@@ -45,8 +44,7 @@ public class BuyCrystal : MonoBehaviour {
 				
 				Vector2 cr = new Vector2(2f, 1f);
 				cryHint.SendMessage("SetTyp", cr);
-				int t = 10;
-				cryHint.SendMessage("SetNum", t);
+				cryHint.SendMessage("SetNum", 10);
 				cryHint.SendMessage("StartHint");
 
 				break;
@@ -56,8 +54,7 @@ public class BuyCrystal : MonoBehaviour {
 				
 				Vector2 cr = new Vector2(3f, 1f);
 				cryHint.SendMessage("SetTyp", cr);
-				int t = 10;
-				cryHint.SendMessage("SetNum", t);
+				cryHint.SendMessage("SetNum", 10);
 				cryHint.SendMessage("StartHint");
 
 				break;

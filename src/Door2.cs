@@ -11,7 +11,7 @@ public class Door2 : MonoBehaviour {
 	
 	private void Scale(){
 		float wh  = ((float)960 * (float)Screen.width)/((float)640 * (float)Screen.height);
-		gameObject.transform.localScale = new Vector3((float)wh,(float)wh,(float)1);
+		gameObject.transform.localScale = new Vector3(wh,wh,1);
 	}
 	
 }

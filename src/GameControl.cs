@@ -421,8 +421,7 @@ public class GameControl : MonoBehaviour {
 			}
 			levelExp = PublicData.LvExp(curLv+1)-PublicData.LvExp(curLv);
 			curLExp = (int)curExp - PublicData.LvExp(curLv);
-			float va = (float)curLExp/(float)levelExp;
-			expBar.value = va;
+			expBar.value = (float)curLExp/(float)levelExp;
 		}else{
 			exps.Stop ();
 			if(totalCry>0){
@@ -646,8 +645,7 @@ public class GameControl : MonoBehaviour {
 			expLvL.text = "Lv"+curLv;
 			levelExp = PublicData.LvExp(curLv+1)-PublicData.LvExp(curLv);
 			curLExp = (int)curExp - PublicData.LvExp(curLv);
-			float va = (float)curLExp/(float)levelExp;
-			expBar.value = va;
+			expBar.value = (float)curLExp/(float)levelExp;
 			isVictory = true;
 			if(!PublicData.isTutorial){
                 if (PublicData.curLevel == 1000)
@@ -861,8 +859,7 @@ public class GameControl : MonoBehaviour {
 		expLvL.text = "Lv"+curLv;
 		levelExp = PublicData.LvExp(curLv+1)-PublicData.LvExp(curLv);
 		curLExp = (int)curExp - PublicData.LvExp(curLv);
-		float va = (float)curLExp/(float)levelExp;
-		expBar.value = va;
+		expBar.value = (float)curLExp/(float)levelExp;
 		Invoke("ShowExp",1f);
 	}
 	
@@ -901,8 +898,7 @@ public class GameControl : MonoBehaviour {
 	private int GetQinNum(){
 		int num = 0;
 		for(int i=2;i<7;i++){
-			int qNum = PlayerPrefs.GetInt("Qin"+i);
-			if(qNum<1){
+			if(PlayerPrefs.GetInt("Qin"+i)<1){
 				num = i;
 				break;
 			}

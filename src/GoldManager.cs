@@ -22,9 +22,7 @@ public class GoldManager : MonoBehaviour {
 	
 	private int GetCurGold(){
 		int eg = PlayerPrefs.GetInt("extra_gold");
-		int g = PlayerPrefs.GetInt("gold") + eg;
-		
-		return g;
+		return PlayerPrefs.GetInt("gold") + eg;
 	}
 	
 	private int GetCurCry(){
@@ -32,9 +30,7 @@ public class GoldManager : MonoBehaviour {
 		int consumed = PlayerPrefs.GetInt("dmconsumed");
 		
 		int ec = total - consumed;
-		int c = PlayerPrefs.GetInt("crystal")+ec;
-		
-		return c;
+		return PlayerPrefs.GetInt("crystal")+ec;
 	}
 	
 	public static void AddGold(int g){

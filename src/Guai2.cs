@@ -158,7 +158,7 @@ public class Guai2 : MonoBehaviour {
 			}
 			if (isWalk && !isYun) {
 				transform.Translate (0, -1 * Time.deltaTime * speed * speedRate * speedUp, 0);
-				((Renderer)spR).sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);//保证怪物可以挡住大门攻击
+				spR.sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);//保证怪物可以挡住大门攻击
 				if (isHeal) { //辅助效果，回血
 					if (health < iniHealth) {
 						health += Time.deltaTime * iniHealth * PublicData.HealEffect;
@@ -166,24 +166,24 @@ public class Guai2 : MonoBehaviour {
 					if (healCD > 0f) {
 						healCD -= Time.deltaTime;
 					} else {
-						float bl = (float)health / (float)iniHealth;
+						float bl = health / (float)iniHealth;
 						BloodBar.SendMessage ("SetBlood2", bl);
 						healCD = 1f;
 					}
-					((SpriteRenderer)healFx.GetComponent<Renderer> ()).sortingOrder = ((Renderer)spR).sortingOrder + 1;
+					((SpriteRenderer)healFx.GetComponent<Renderer> ()).sortingOrder = spR.sortingOrder + 1;
 				}
 				if (isArmmor) { //辅助效果，护甲
-					((SpriteRenderer)armmorFx.GetComponent<Renderer> ()).sortingOrder = ((Renderer)spR).sortingOrder + 1;
+					((SpriteRenderer)armmorFx.GetComponent<Renderer> ()).sortingOrder = spR.sortingOrder + 1;
 				}
 				if (isSpeedUp) { //辅助效果，加速
-					((SpriteRenderer)speedUpFx.GetComponent<Renderer> ()).sortingOrder = ((Renderer)spR).sortingOrder + 1;
+					((SpriteRenderer)speedUpFx.GetComponent<Renderer> ()).sortingOrder = spR.sortingOrder + 1;
 				}
 				if (isRage) { //辅助效果，狂暴
-					((SpriteRenderer)rageFx1.GetComponent<Renderer> ()).sortingOrder = ((Renderer)spR).sortingOrder + 1;
-					((SpriteRenderer)rageFx2.GetComponent<Renderer> ()).sortingOrder = ((Renderer)spR).sortingOrder + 1;
+					((SpriteRenderer)rageFx1.GetComponent<Renderer> ()).sortingOrder = spR.sortingOrder + 1;
+					((SpriteRenderer)rageFx2.GetComponent<Renderer> ()).sortingOrder = spR.sortingOrder + 1;
 				}
 				if (isShield) { //辅助效果，护盾
-					((SpriteRenderer)shieldFx.GetComponent<Renderer> ()).sortingOrder = ((Renderer)spR).sortingOrder + 1;
+					((SpriteRenderer)shieldFx.GetComponent<Renderer> ()).sortingOrder = spR.sortingOrder + 1;
 				}
 				curScale = baseScale + baseScale * (-1 * transform.position.y + 5.6f) / 6;
 				speed = baseSpeed + baseSpeed * (-1 * transform.position.y + 5.6f) / 6;
@@ -249,14 +249,14 @@ public class Guai2 : MonoBehaviour {
 			obj.SendMessage("SetNum", hI);
 		}
 		health -= hI;
-		float blood = (float)health / (float)iniHealth;
+		float blood = health / (float)iniHealth;
 		BloodBar.SendMessage ("SetBlood", blood);
 		if (health < 1f) {
 			Die ();
 		} else {
 			transform.Translate(0, 0.02f, 0);
-			curScale -= baseScale * ((float)0.02f/speed) * scaleRate;
-			((Renderer)spR).sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);
+			curScale -= baseScale * (0.02f/speed) * scaleRate;
+			spR.sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);
 			isWalk = true;
 			isAttack = false;
 			anim.Play("guai2_walk");
@@ -269,14 +269,14 @@ public class Guai2 : MonoBehaviour {
 			GameObject obj = (GameObject)Instantiate(Resources.Load("hurtLabelNormal"), transform.position + new Vector3(0f,0f,-1f), Quaternion.identity);
 			obj.SendMessage("SetNum", (int)j.x);
 			health -= (int)j.x;
-			float blood = (float)health / (float)iniHealth;
+			float blood = health / (float)iniHealth;
 			BloodBar.SendMessage ("SetBlood", blood);
 			if (health < 1f) {
 				Die ();
 			} else {
 				transform.Translate(0, 0.02f, 0);
-				curScale -= baseScale * ((float)0.02f/speed) * scaleRate;
-				((Renderer)spR).sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);
+				curScale -= baseScale * (0.02f/speed) * scaleRate;
+				spR.sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);
 				isWalk = true;
 				isAttack = false;
 				anim.Play("guai2_walk");
@@ -291,7 +291,7 @@ public class Guai2 : MonoBehaviour {
 			GameObject obj = (GameObject)Instantiate(Resources.Load("hurtLabelNormal"), transform.position + new Vector3(0f,0f,-1f), Quaternion.identity);
 			obj.SendMessage("SetNum", (int)j.x);
 			health -= (int)j.x;
-			float blood= (float)health / (float)iniHealth;
+			float blood= health / (float)iniHealth;
 			BloodBar.SendMessage ("SetBlood", blood);
 			if (health < 1f) {
 				Die ();
@@ -309,7 +309,7 @@ public class Guai2 : MonoBehaviour {
 		GameObject obj = (GameObject)Instantiate(Resources.Load("hurtLabelNormal"), transform.position + new Vector3(0f,0f,-1f), Quaternion.identity);
 		obj.SendMessage("SetNum", hI);
 		health -= hI;
-		float blood = (float)health / (float)iniHealth;
+		float blood = health / (float)iniHealth;
 		BloodBar.SendMessage ("SetBlood", blood);
 		if (health < 1f) {
 			Die ();
@@ -346,7 +346,7 @@ public class Guai2 : MonoBehaviour {
 				}
 				transform.Translate (0, scaleV, 0);
 				curScale -= baseScale * (scaleV / speed) * scaleRate;
-				((Renderer)spR).sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);
+				spR.sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);
 				isWalk = true;
 				isAttack = false;
 				anim.Play ("guai2_walk");
@@ -419,7 +419,7 @@ public class Guai2 : MonoBehaviour {
 				}
 				transform.Translate (0, scaleV, 0);
 				curScale -= baseScale * (scaleV / speed) * scaleRate;
-				((Renderer)spR).sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);
+				spR.sortingOrder = 1 + (int)((-1 * (groundT.position.y) + 6) * 10);
 				isWalk = true;
 				isAttack = false;
 				anim.Play ("guai2_walk");

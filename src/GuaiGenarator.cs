@@ -86,13 +86,13 @@ public class GuaiGenarator : MonoBehaviour {
 		switch(guaiTyp)
 		{
 		case 1:
-			Instantiate(guai1,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+			Instantiate(guai1,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 			break;
 		case 2:
-			Instantiate(guai2,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+			Instantiate(guai2,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 			break;
 		case 3:
-			Instantiate(guai3,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+			Instantiate(guai3,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 			break;
 		}
 		
@@ -122,7 +122,7 @@ public class GuaiGenarator : MonoBehaviour {
 
 	void CreateGuai1()
 	{
-		Instantiate(guai2,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+		Instantiate(guai2,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 		
 		if(PublicData.curLevel%100==0)
 		{
@@ -149,7 +149,7 @@ public class GuaiGenarator : MonoBehaviour {
 	}
 	void CreateGuai2()
 	{
-		Instantiate(guai2,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+		Instantiate(guai2,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 		
 		if(PublicData.curLevel%100==0)
 		{
@@ -190,10 +190,10 @@ public class GuaiGenarator : MonoBehaviour {
 		switch(guaiTyp)
 		{
 		case 1:
-			Instantiate(guai1,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+			Instantiate(guai1,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 			break;
 		case 2:
-			Instantiate(guai2,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+			Instantiate(guai2,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 			break;
 		}
 		
@@ -240,13 +240,13 @@ public class GuaiGenarator : MonoBehaviour {
 		switch(guaiTyp)
 		{
 		case 1:
-			Instantiate(guai1,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+			Instantiate(guai1,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 			break;
 		case 2:
-			Instantiate(guai2,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+			Instantiate(guai2,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 			break;
 		case 3:
-			Instantiate(guai3,this.transform.position+new Vector3((float)UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
+			Instantiate(guai3,this.transform.position+new Vector3(UnityEngine.Random.Range(-5,6)/10f,0,0),Quaternion.identity);
 			break;
 		}
 		

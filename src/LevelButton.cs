@@ -154,8 +154,7 @@ public class LevelButton : MonoBehaviour {
 			menuCtrl.SendMessage("SetLevel");
 			
 			if(PublicData.isTutorial2){
-				GameObject mtut = GameObject.Find("MenuTutorial");
-				mtut.SendMessage("CloseHint6");
+				GameObject.Find("MenuTutorial").SendMessage("CloseHint6");
 			}
 			
 		}

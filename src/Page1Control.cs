@@ -90,8 +90,7 @@ public class Page1Control : MonoBehaviour {
 		lvL.text = "Lv" + lv;
 		int curlevelExpMargin = PublicData.LvExp(lv + 1) - PublicData.LvExp(lv);
 		int curExp = exp - PublicData.LvExp(lv);
-		float value = (float)curExp / (float)curlevelExpMargin;
-		expBar.value = value;
+		expBar.value = (float)curExp / (float)curlevelExpMargin;
 	}
 
 	private void RefreshAll(){

@@ -123,9 +123,7 @@ public class PublicData : MonoBehaviour {
 	/// </summary>
 	public static int GetLv(int ex){
 
-		int lv = (int)((-300+Mathf.Sqrt(90000f+4f*ex*170f))/(2*170))+1;
-
-		return lv;
+		return (int)((-300+Mathf.Sqrt(90000f+4f*ex*170f))/(2*170))+1;
 
 
 	}
@@ -135,9 +133,7 @@ public class PublicData : MonoBehaviour {
 	/// 170·4 + 600 = 1280.
 	/// </summary>
 	public static int LvExp(int l){
-		int ex = 170*(l-1)*(l-1)+300*(l-1);
-
-		return ex;
+		return 170*(l-1)*(l-1)+300*(l-1);
 	}
 
 	public static int GetQinBasicDamage(){
